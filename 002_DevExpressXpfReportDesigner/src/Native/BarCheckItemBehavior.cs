@@ -1,0 +1,45 @@
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Core.WPFCompatibility;
+using System.Windows;
+using System.Windows.Input;
+
+namespace DevExpress.Xpf.ReportDesigner.Native
+{
+    public static class BarCheckItemBehavior
+    {
+
+        #region SyncIsCheckedToggleCommand
+        public static readonly DependencyProperty SyncIsCheckedToggleCommandProperty =
+                DependencyPropertyManager.RegisterAttached("SyncIsCheckedToggleCommand", typeof(ICommand), typeof(BarCheckItemBehavior), new SLPropertyMetadata(OnSyncIsCheckedToggleCommandChanged));
+
+        public static ICommand GetSyncIsCheckedToggleCommand(DependencyObject obj)
+        {
+            return (ICommand)obj.GetValue(SyncIsCheckedToggleCommandProperty);
+        }
+
+        public static void SetSyncIsCheckedToggleCommand(DependencyObject obj, ICommand value)
+        {
+            obj.SetValue(SyncIsCheckedToggleCommandProperty, value);
+        }
+
+        /// <summary>
+        /// Only a ToggleCommand&lt;object&gt; is handled; any other command, or null, attaches
+        /// nothing.
+        /// </summary>
+        private static void OnSyncIsCheckedToggleCommandChanged(object sender, SLDependencyPropertyChangedEventArgs e)
+        {
+            var newToggleCommand = e.NewValue as ToggleCommand<object>;
+            var barCheckItem = (BarCheckItem)sender;
+            if (newToggleCommand != null)
+                newToggleCommand.PropertyChanged += (s, eventArgs) => { 
+                    // Only IsToggled changes are copied into IsChecked; the sync runs one way,
+                    // from command to item.
+                    if (eventArgs.PropertyName == "IsToggled"){
+                        barCheckItem.IsChecked = newToggleCommand.IsToggled;
+                    }
+                };                
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,31 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using DevExpress.Xpf.Core.WPFCompatibility;
+
+namespace DevExpress.Xpf.ReportDesigner.Native {
+	public partial class VerticalGuideMarkControl : UserControl {
+		public GuideMarkViewInfo ViewInfo {
+			get { return (GuideMarkViewInfo)GetValue(ViewInfoProperty); }
+			set { SetValue(ViewInfoProperty, value); }
+		}
+		public static readonly DependencyProperty ViewInfoProperty =
+			DependencyPropertyManager.Register("ViewInfo", typeof(GuideMarkViewInfo), typeof(VerticalGuideMarkControl), 
+			new SLPropertyMetadata(null, OnViewInfoChanged));
+		/// <summary>
+		/// Pushing the new value into DataContext lets the XAML bindings resolve against the
+		/// GuideMarkViewInfo directly; a null value clears the DataContext as well.
+		/// </summary>
+		static void OnViewInfoChanged(DependencyObject sender, SLDependencyPropertyChangedEventArgs e) {
+			VerticalGuideMarkControl ctrl = (VerticalGuideMarkControl)sender;
+			ctrl.DataContext = e.NewValue;
+		}
+		/// <summary>
+		/// The layout comes from the XAML, so InitializeComponent must run before any member of it
+		/// is touched.
+		/// </summary>
+		public VerticalGuideMarkControl() {
+			InitializeComponent();
+		}
+	}
+}

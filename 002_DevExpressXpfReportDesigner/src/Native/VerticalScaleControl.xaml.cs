@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace DevExpress.Xpf.ReportDesigner.Native {
+	public partial class VerticalScaleControl : ScaleControlBase {
+		/// <summary>
+		/// Only wires up the XAML; all behaviour comes from ScaleControlBase.
+		/// </summary>
+		public VerticalScaleControl() {
+			InitializeComponent();
+		}
+	}
+}
