@@ -232,6 +232,7 @@ namespace DevExpress.Xpf.Printing {
         ExportFileToWindow,
         ClosePreview,
         Exception_NoPrinterFound,
+        PreviewCaption,
     }
 
     /// <summary>

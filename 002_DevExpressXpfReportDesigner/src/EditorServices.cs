@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using DevExpress.Utils;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.ReportDesigner.Native;
 using DevExpress.Xpf.ReportDesigner.Services;
 using DevExpress.Xpf.ReportDesigner.Services.Native;

@@ -159,7 +159,7 @@ using DevExpress.XtraPrinting.Drawing;
         /// value. When shouldIgnoreUnavailableTextEditing is true, controls without text editing
         /// are skipped.
         /// </summary>
-        T GetPropertyCore<T>(T defaultValue, Func<FrameworkElement, T> getPropertyByControl, Func<T> getPropertyInEditingMode, bool shouldIgnoreUnavailableTextEditing) {
+        internal T GetPropertyCore<T>(T defaultValue, Func<FrameworkElement, T> getPropertyByControl, Func<T> getPropertyInEditingMode, bool shouldIgnoreUnavailableTextEditing) {
             if(SelectionService.SelectionCount == 0)
                 return defaultValue;
             if(TextEditService.IsEditing)
@@ -197,7 +197,7 @@ using DevExpress.XtraPrinting.Drawing;
         /// changed and nothing is committed. Otherwise every resolvable selected control gets the
         /// change, and the changes are committed once at the end.
         /// </summary>
-        void SetPropertyCore(Action<NameDetailPathPair, FrameworkElement> setPropertyByControl, Action setPropertyInEditingMode) {
+        internal void SetPropertyCore(Action<NameDetailPathPair, FrameworkElement> setPropertyByControl, Action setPropertyInEditingMode) {
             if (TextEditService.IsEditing) {
                 setPropertyInEditingMode();
                 return;
@@ -275,7 +275,7 @@ using DevExpress.XtraPrinting.Drawing;
                 var mainControl = controls.First();
                 var controlEditorLocation = mainControl.TranslatePoint(new Point(), PageContent);
                 var resizedControl = e.NewBounds.Keys.First();
-                var location = e.NewBounds[resizedControl].Location();
+                var location = e.NewBounds[resizedControl].Location;
                 locationChange = new Point() { X = location.X - controlEditorLocation.X, Y = location.Y - controlEditorLocation.Y };
             }
             RaisePropertyChanged(() => StatusInfoDisplayText);

@@ -7,6 +7,7 @@ namespace DevExpress.Xpf.Printing.Export {
         Uploading,
         Uploaded,
         Exporting,
-        Downloading
+        Downloading,
+        Cancelled
     }
 }

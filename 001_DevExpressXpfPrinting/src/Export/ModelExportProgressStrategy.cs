@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Printing.Parameters;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Printing;
 using DevExpress.Utils;

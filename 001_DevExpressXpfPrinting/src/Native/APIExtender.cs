@@ -18,7 +18,8 @@ namespace DevExpress.Xpf.Printing.Native {
     }
     public enum PageDraggingType {
         DragViaScrollViewer,
-        DragViaTransform
+        DragViaTransform,
+        ByCursor
     }
     /// <summary>
     /// None is 0, so an unset status reads as None.

@@ -19,11 +19,11 @@ namespace DevExpress.Xpf.Printing.Native {
 		public static FrameworkElement Load(Stream source) {
 			using(StreamReader reader = new StreamReader(source)) {
 				string xaml = reader.ReadToEnd();
-				return (FrameworkElement)XamlReader.Load(xaml);
+				return (FrameworkElement)XamlReader.Parse(xaml);
 			}			
 		}
 		public static FrameworkElement Load(string source) {
-			return (FrameworkElement)XamlReader.Load(source);
+			return (FrameworkElement)XamlReader.Parse(source);
 		}
 	}
 }
@@ -47,9 +47,6 @@ namespace DevExpress.Xpf.Printing {
 	using DevExpress.Xpf.Bars;
 	using DevExpress.Xpf.Core;
 	using DevExpress.Utils;
-#if !SL
-	using DevExpress.Xpf.Docking;
-#endif
 
 	public partial class DocumentPreviewWindow : OverlayWindow {
 		public DocumentPreview Preview { get { return preview; } }

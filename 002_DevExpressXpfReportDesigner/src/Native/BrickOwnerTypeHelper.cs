@@ -8,7 +8,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native
         /// <summary>
         /// Band and Report owners are containers; null, or any other value, returns false.
         /// </summary>
-        public static bool IsContainer(BrickOwnerType? brickOwnerType)
+        public static bool IsContainer(this BrickOwnerType? brickOwnerType)
         {
             return brickOwnerType == BrickOwnerType.Band || brickOwnerType == BrickOwnerType.Report;
         }
@@ -16,7 +16,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native
         /// <summary>
         /// Control and Label owners count as controls; null returns false.
         /// </summary>
-        public static bool IsControl(BrickOwnerType? brickOwnerType)
+        public static bool IsControl(this BrickOwnerType? brickOwnerType)
         {
             return brickOwnerType == BrickOwnerType.Control || brickOwnerType == BrickOwnerType.Label;
         }

@@ -8,7 +8,6 @@ using DevExpress.Utils.IoC;
 using DevExpress.Xpf.Core.WPFCompatibility;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.Native;
-using DevExpress.Xpf.ReportDesigner.Controls;
 using DevExpress.Xpf.ReportDesigner.Native.Services;
 using DevExpress.Xpf.ReportDesigner.Services;
 using DevExpress.Xpf.ReportDesigner.Services.Native;
@@ -43,6 +42,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 		}
 		void OnModelChanged(ReportDesignerViewModel oldModel, ReportDesignerViewModel newModel) {
 			Model = newModel;
+			designerScrollablePageView.Model = newModel;
 			if(newModel != null) {
 				// Services are registered before subscribing, so handlers raised by the content
 				// provider can already resolve the rulers and visible-area provider.
@@ -64,6 +64,8 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 			// Registered as an instance bound to the current Model; a later model gets a fresh
 			// registration through OnModelChanged.
 			designServices.RegisterInstance<IVisiblePageAreaProvider>(new VisiblePageAreaProvider(designerScrollablePageView, Model, horzRuler, vertRuler));
+			designServices.RegisterInstance<IGuideMarkService>(new GuideMarkService(vertRuler.GuideMarkViewInfo, designServices.Resolve<IZoomFactorProvider>()));
+			designServices.Resolve<IRulerService>();
 		}
 	}
 }

@@ -24,12 +24,12 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 			get { return null; }
 		}
 		/// <summary>
-		/// On every resize the scroll info is refreshed and the clip is rebuilt from Width and
-		/// Height so ticks never draw outside the ruler.
+		/// On every resize the scroll info is refreshed and the clip is rebuilt from the actual
+		/// size so ticks never draw outside the ruler.
 		/// </summary>
 		void RulerControl_SizeChanged(object sender, SizeChangedEventArgs e) {
 			ScrollContainer.InvalidateScrollInfo();
-			Clip = new RectangleGeometry() { Rect = new Rect(0, 0, Width, Height) };
+			Clip = new RectangleGeometry() { Rect = new Rect(0, 0, ActualWidth, ActualHeight) };
 		}
 	}
 }

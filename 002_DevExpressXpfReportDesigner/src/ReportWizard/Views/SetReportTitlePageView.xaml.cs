@@ -3,7 +3,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Data.XtraReports.Wizard.Views;
-using DevExpress.Xpf.Editors;
 
 #endregion
 

@@ -384,4 +384,38 @@ namespace DevExpress.XtraReports.ServiceModel.DataContracts {
         [DataMember]
         public DataSourceId DataSource { get; set; }
     }
+
+    /// <summary>
+    /// Each value is how far that edge moves; positive values move it right or down.
+    /// </summary>
+    [DataContract]
+    public class ResizeControlAction : EditActionBase {
+        [DataMember]
+        public float Left { get; set; }
+        [DataMember]
+        public float Top { get; set; }
+        [DataMember]
+        public float Right { get; set; }
+        [DataMember]
+        public float Bottom { get; set; }
+    }
+
+    /// <summary>
+    /// The new page margins in pixels.
+    /// </summary>
+    [DataContract]
+    public class ChangeReportMarginsAction : EditActionBase {
+        [DataMember]
+        public float Left { get; set; }
+        [DataMember]
+        public float Top { get; set; }
+        [DataMember]
+        public float Right { get; set; }
+        [DataMember]
+        public float Bottom { get; set; }
+    }
+
+    [DataContract]
+    public class CallMethodAction : EditActionBase {
+    }
 }

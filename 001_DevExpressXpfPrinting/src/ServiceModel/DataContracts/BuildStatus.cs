@@ -1,0 +1,6 @@
+using System.Runtime.Serialization;
+namespace DevExpress.Xpf.Printing.ServiceModel.DataContracts {
+	[DataContract]
+	public class BuildStatus : ServiceTaskStatusBase {
+	}
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+namespace DevExpress.Xpf.Printing.ServiceModel.DataContracts {
+	[DataContract]
+	public class DocumentId : ServiceIdBase {
+		public DocumentId() {
+		}
+		public DocumentId(string value)
+			: base(value) {
+		}
+	}
+}

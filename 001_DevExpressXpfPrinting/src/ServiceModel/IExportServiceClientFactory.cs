@@ -1,0 +1,7 @@
+using System.ServiceModel;
+
+namespace DevExpress.Xpf.Printing.ServiceModel {
+	public interface IExportServiceClientFactory {
+		IExportServiceClient Create(EndpointAddress remoteAddress);
+	}
+}

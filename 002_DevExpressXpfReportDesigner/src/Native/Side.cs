@@ -1,0 +1,8 @@
+namespace DevExpress.Xpf.ReportDesigner.Native {
+	public enum Side {
+		Left,
+		Top,
+		Right,
+		Bottom
+	}
+}

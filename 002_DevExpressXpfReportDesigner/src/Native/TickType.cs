@@ -1,0 +1,8 @@
+namespace DevExpress.Xpf.ReportDesigner.Native {
+	public enum TickType {
+		StandardTick,
+		HalfMeasureUnitTick,
+		MeasureUnitTick,
+		MeasureUnitTextTick
+	}
+}

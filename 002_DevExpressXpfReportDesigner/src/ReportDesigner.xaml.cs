@@ -1,0 +1,68 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Core.WPFCompatibility;
+using DevExpress.Xpf.Printing;
+
+namespace DevExpress.Xpf.ReportDesigner {
+    /// <summary>
+    /// The report designer a WPF application puts on a window: set ServiceUri and ReportName, and the
+    /// report opens once the control has loaded. Model is the designer's view model.
+    /// </summary>
+    public partial class ReportDesigner : UserControl {
+        public static readonly DependencyProperty ServiceUriProperty = DependencyPropertyManager.Register("ServiceUri",
+            typeof(string), typeof(ReportDesigner), new SLPropertyMetadata(null, OnNameChanged));
+        public static readonly DependencyProperty ReportNameProperty = DependencyPropertyManager.Register("ReportName",
+            typeof(string), typeof(ReportDesigner), new SLPropertyMetadata(null, OnNameChanged));
+
+        static void OnNameChanged(DependencyObject d, SLDependencyPropertyChangedEventArgs e) {
+            ((ReportDesigner)d).StartDesignIfReady();
+        }
+
+        public string ServiceUri {
+            get { return (string)GetValue(ServiceUriProperty); }
+            set { SetValue(ServiceUriProperty, value); }
+        }
+        public string ReportName {
+            get { return (string)GetValue(ReportNameProperty); }
+            set { SetValue(ReportNameProperty, value); }
+        }
+        public ReportDesignerViewModel Model { get; private set; }
+
+        public ReportDesigner() {
+            Model = new ReportDesignerViewModel();
+            Model.DialogService = new DialogService();
+            Model.CursorService = new CursorService();
+            InitializeComponent();
+            // The model is the data context of the parts inside only, so bindings the host sets on
+            // this control keep the host's data context.
+            layoutRoot.DataContext = Model;
+            Loaded += (s, e) => {
+                Model.OnViewAttached();
+                StartDesignIfReady();
+            };
+            Unloaded += (s, e) => Model.OnViewDetached();
+        }
+
+        /// <summary>
+        /// Opens the report once the control is loaded and both names are set; a later change of
+        /// either name opens the report it names.
+        /// </summary>
+        void StartDesignIfReady() {
+            if(!IsLoaded || string.IsNullOrEmpty(ServiceUri) || string.IsNullOrEmpty(ReportName))
+                return;
+            if(Model.ServiceUri == ServiceUri && Model.ReportName == ReportName)
+                return;
+            Model.ServiceUri = ServiceUri;
+            Model.ReportName = ReportName;
+            Model.StartDesign();
+        }
+
+        void fieldList_DragFieldListNode(object sender, DragFieldListNodeEventArgs e) {
+            Model.HandleDragFieldListNode(e);
+        }
+
+        void fieldList_DropFieldListNode(object sender, DragFieldListNodeEventArgs e) {
+            Model.HandleDropFieldListNode(e);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Windows.Controls;
+using DevExpress.Data.XtraReports.Wizard.Views;
+
+namespace DevExpress.Xpf.ReportDesigner.ReportWizard.Views
+{
+    public partial class SelectDataSourcePageView : UserControl, ISelectDataSourcePageView
+    {
+        public SelectDataSourcePageView()
+        {
+            InitializeComponent();
+        }
+    }
+}

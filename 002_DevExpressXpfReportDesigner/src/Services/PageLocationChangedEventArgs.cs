@@ -1,0 +1,11 @@
+using System;
+using System.Windows;
+
+namespace DevExpress.Xpf.ReportDesigner.Services {
+	public class PageLocationChangedEventArgs : EventArgs {
+		public PageLocationChangedEventArgs(Point location) {
+			Location = location;
+		}
+		public Point Location { get; private set; }
+	}
+}

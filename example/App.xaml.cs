@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace Example {
+	public partial class App : Application {
+	}
+}
