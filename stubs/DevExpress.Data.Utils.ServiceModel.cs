@@ -11,6 +11,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using System.Xml;
 
 namespace DevExpress.Data.Utils.ServiceModel {
@@ -24,6 +25,11 @@ namespace DevExpress.Data.Utils.ServiceModel {
 	}
 	public abstract class ServiceClientBase {
 		readonly IChannel channel;
+		/// <summary>
+		/// The context the client was made in (the UI thread's, in an application): completed events
+		/// are raised there, not on the channel's callback thread.
+		/// </summary>
+		readonly SynchronizationContext synchronizationContext = SynchronizationContext.Current;
 		protected ServiceClientBase(IChannel channel) {
 			this.channel = channel;
 		}
@@ -57,8 +63,13 @@ namespace DevExpress.Data.Utils.ServiceModel {
 			} catch(Exception e) {
 				error = e;
 			}
-			if(completed != null)
-				completed(this, new ScalarOperationCompletedEventArgs<T>(result, error, cancelled, ar.AsyncState));
+			if(completed == null)
+				return;
+			var args = new ScalarOperationCompletedEventArgs<T>(result, error, cancelled, ar.AsyncState);
+			if(synchronizationContext != null)
+				synchronizationContext.Post(state => completed(this, args), null);
+			else
+				completed(this, args);
 		}
 		protected void EndVoidOperation(IAsyncResult ar, Action<IAsyncResult> endOperation, EventHandler<AsyncCompletedEventArgs> completed) {
 			EndScalarOperation<object>(ar, x => {
