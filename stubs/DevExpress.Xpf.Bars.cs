@@ -32,8 +32,16 @@ namespace DevExpress.Xpf.Bars {
 	public class BarItem : Button {
 	}
 	public class BarCheckItem : BarItem {
+		/// <summary>
+		/// A checked item is shown with a darker background.
+		/// </summary>
 		public static readonly DependencyProperty IsCheckedProperty =
-			DependencyProperty.Register("IsChecked", typeof(bool?), typeof(BarCheckItem), new PropertyMetadata(false));
+			DependencyProperty.Register("IsChecked", typeof(bool?), typeof(BarCheckItem), new PropertyMetadata(false, (d, e) => {
+				if(true.Equals(e.NewValue))
+					((BarCheckItem)d).Background = SystemColors.ControlDarkBrush;
+				else
+					d.ClearValue(BackgroundProperty);
+			}));
 		public bool? IsChecked {
 			get { return (bool?)GetValue(IsCheckedProperty); }
 			set { SetValue(IsCheckedProperty, value); }

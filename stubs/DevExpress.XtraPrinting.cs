@@ -89,7 +89,13 @@ namespace DevExpress.XtraPrinting {
 				margins.Changed += (s, e) => RaiseChanged();
 			}
 		}
+		/// <summary>
+		/// Copies all values; Changed is raised once at the end when any of them changed.
+		/// </summary>
 		public void Assign(XtraPageSettingsBase source) {
+			EventHandler changed = Changed;
+			bool isChanged = false;
+			Changed = (s, e) => isChanged = true;
 			PaperWidth = source.PaperWidth;
 			PaperHeight = source.PaperHeight;
 			Landscape = source.Landscape;
@@ -97,6 +103,9 @@ namespace DevExpress.XtraPrinting {
 			MarginsF.Top = source.MarginsF.Top;
 			MarginsF.Right = source.MarginsF.Right;
 			MarginsF.Bottom = source.MarginsF.Bottom;
+			Changed = changed;
+			if(isChanged)
+				RaiseChanged();
 		}
 		void Set(ref float field, float value) {
 			if(field == value)

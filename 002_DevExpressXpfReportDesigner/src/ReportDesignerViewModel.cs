@@ -346,12 +346,13 @@ using DevExpress.XtraPrinting.Drawing;
         }
 
         void Client_InvokeReportEditingCompleted(object sender, ScalarOperationCompletedEventArgs<string> e) {
-            if(!TryProcessError(e)) {
-                // The flag is cleared only on success, after which the returned XAML replaces the
-                // page.
-                ignoreInvokeEditActions = false;
+            // The flag is cleared after a failure too, so that one failed edit does not block every
+            // later one. On success the returned XAML replaces the page; else the page takes input again.
+            ignoreInvokeEditActions = false;
+            if(!TryProcessError(e))
                 SetPageContent(e.Result);
-            }
+            else
+                PageContent.IsHitTestVisible = true;
         }
 
         /// <summary>
@@ -696,6 +697,8 @@ using DevExpress.XtraPrinting.Drawing;
                 Client.SaveReportCompleted -= Client_SaveReportCompleted;
                 Client.CloseAsync();
                 client = null;
+                // An edit still in flight on the closed client never completes, so it blocks no later edit.
+                ignoreInvokeEditActions = false;
             }
         }
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 
 namespace DevExpress.Xpf.Printing.Native {
@@ -5,5 +6,15 @@ namespace DevExpress.Xpf.Printing.Native {
 	/// A window shown over the application (Show, ShowDialog) and hidden again with Hide.
 	/// </summary>
 	public class OverlayWindow : Window {
+		/// <summary>
+		/// Closed by the user while shown, the window is only hidden, so that it can be shown again.
+		/// </summary>
+		protected override void OnClosing(CancelEventArgs e) {
+			base.OnClosing(e);
+			if(IsVisible) {
+				e.Cancel = true;
+				Hide();
+			}
+		}
 	}
 }

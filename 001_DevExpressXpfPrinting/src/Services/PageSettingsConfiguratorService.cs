@@ -30,16 +30,20 @@ namespace DevExpress.Xpf.Printing.Services {
 			TextBox bottom = AddMarginRow(content, PrintingStringId.PageSetupMarginsBottom, pageSettings.MarginsF.Bottom);
 			if(!new ServiceDialog(GetString(PrintingStringId.PageSetupWindowTitle), content).Run())
 				return;
+			// The values are set on a copy and assigned at once, so the settings change once, as a whole.
+			XtraPageSettingsBase result = new XtraPageSettingsBase();
+			result.Assign(pageSettings);
 			PaperSize paperSize = (PaperSize)paper.SelectedItem;
 			if(paperSize != null) {
-				pageSettings.PaperWidth = paperSize.Width;
-				pageSettings.PaperHeight = paperSize.Height;
+				result.PaperWidth = paperSize.Width;
+				result.PaperHeight = paperSize.Height;
 			}
-			pageSettings.Landscape = landscape.IsChecked == true;
-			pageSettings.MarginsF.Left = GetMargin(left, pageSettings.MarginsF.Left);
-			pageSettings.MarginsF.Top = GetMargin(top, pageSettings.MarginsF.Top);
-			pageSettings.MarginsF.Right = GetMargin(right, pageSettings.MarginsF.Right);
-			pageSettings.MarginsF.Bottom = GetMargin(bottom, pageSettings.MarginsF.Bottom);
+			result.Landscape = landscape.IsChecked == true;
+			result.MarginsF.Left = GetMargin(left, result.MarginsF.Left);
+			result.MarginsF.Top = GetMargin(top, result.MarginsF.Top);
+			result.MarginsF.Right = GetMargin(right, result.MarginsF.Right);
+			result.MarginsF.Bottom = GetMargin(bottom, result.MarginsF.Bottom);
+			pageSettings.Assign(result);
 		}
 		static TextBox AddMarginRow(Grid content, PrintingStringId caption, float margin) {
 			return ServiceDialog.AddRow(content, GetString(caption), new TextBox { Text = FormatInches(margin) });

@@ -55,8 +55,12 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 		#region IHitTestHandler Members
 		public void HandleMouseLeftButtonDown(MouseButtonEventArgs e, FrameworkElement source) {
 			FrameworkElement pageContent = pageContentProvider.PageContent;
-			// A press on the smart tag belongs to the tag.
-			if(pageContent == null || e.OriginalSource is SmartTagControl)
+			// A press on the smart tag belongs to the tag, and one on a band or margin resizer (a strip
+			// the decorators put on the page) to the resizer. While an edit is sent, the page is not
+			// hit-test visible and takes no press.
+			FrameworkElement original = e.OriginalSource as FrameworkElement;
+			if(pageContent == null || !pageContent.IsHitTestVisible || e.OriginalSource is SmartTagControl
+				|| original != null && original.Parent == pageContent && !original.GetBrickOwnerType().HasValue)
 				return;
 			Point point = e.GetPosition(pageContent);
 			ResizeHandle handle = e.OriginalSource as ResizeHandle;

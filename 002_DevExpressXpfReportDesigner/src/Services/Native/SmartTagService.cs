@@ -133,6 +133,8 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
                 HideEditorsPopup();
             }
             else {
+                // Editors are closed for good with the popup, so each opening gets new ones.
+                SetupEditorsPopup();
                 ShowEditorsPopup(smartTagControl.TargetCornerPosition);
             }
         }
