@@ -58,12 +58,10 @@ namespace Example {
 		/// Goes on with the next call, or shows the error that ended the build.
 		/// </summary>
 		void Step(System.ComponentModel.AsyncCompletedEventArgs args, Action next) {
-			Dispatcher.BeginInvoke(new Action(() => {
-				if(args.Error != null)
-					Finish(args.Error.Message);
-				else
-					next();
-			}));
+			if(args.Error != null)
+				Finish(args.Error.Message);
+			else
+				next();
 		}
 		void ShowPreview() {
 			Finish(null);

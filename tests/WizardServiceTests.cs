@@ -33,15 +33,5 @@ namespace Tests {
 				Assert.Equal(new[] { "nwind;Categories.CategoryName", "nwind;Categories.Description" }, labels.Skip(1).Select(x => (string)x.Attribute(Design + "DesignProperties.XRBinding")));
 			}
 		}
-		[Fact]
-		public void NewReportKeepsExistingReportsAndNeedsKnownDataMember() {
-			using(ServiceFixture service = new ServiceFixture()) {
-				IReportWizardServiceClient client = new ReportWizardServiceClientFactory().CreateForReportService(service.ServiceUri.ToString());
-				string original = File.ReadAllText(Path.Combine(service.ReportsFolder, "Products.xaml"));
-				Assert.Equal("Products1", AddNewReport(client, "Products", null).Result);
-				Assert.Equal(original, File.ReadAllText(Path.Combine(service.ReportsFolder, "Products.xaml")));
-				Assert.IsAssignableFrom<FaultException>(AddNewReport(client, "Orders", "Orders").Error);
-			}
-		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
-using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Utils;
@@ -94,15 +93,14 @@ namespace DevExpress.Xpf.Printing {
 		public void Export(Stream stream, ExportOptionsBase options) {
 			IExportServiceClient client = CreateExportServiceClient();
 			ExportingOperationContext context = new ExportingOperationContext(new DocumentExportingServiceOperation(printingSystem.Document, client, StatusUpdateInterval), stream, options, true);
-			Action<Action> invoke = CreateStartingThreadInvoker();
-			context.Completed += (s, e) => invoke(() => {
+			context.Completed += (s, e) => {
 				if(e.Error == null && !e.Cancelled)
 					context.OutputStream.Write(e.ExportedDocument, 0, e.ExportedDocument.Length);
 				if(context.CloseStream)
 					context.OutputStream.Dispose();
 				OnExportCompleted(client, e.Error);
-			});
-			StartExport(context, invoke);
+			};
+			StartExport(context);
 		}
 		/// <summary>
 		/// Exports the document and opens it, as the service serves it by its export id, in a
@@ -111,13 +109,12 @@ namespace DevExpress.Xpf.Printing {
 		public void ExportToWindow(ExportOptionsBase options) {
 			IExportServiceClient client = CreateExportServiceClient();
 			ExportingToWindowOperationContext context = new ExportingToWindowOperationContext(new DocumentExportingToWindowServiceOperation(printingSystem.Document, client, StatusUpdateInterval), options);
-			Action<Action> invoke = CreateStartingThreadInvoker();
-			context.Completed += (s, e) => invoke(() => {
+			context.Completed += (s, e) => {
 				if(e.Error == null && !e.Cancelled)
 					DialogService.ShowHtmlPage(GetExportedDocumentUri(e.ExportId));
 				OnExportCompleted(client, e.Error);
-			});
-			StartExport(context, invoke);
+			};
+			StartExport(context);
 		}
 		/// <summary>
 		/// ExportedDocuments/{id} beside the service address.
@@ -131,25 +128,11 @@ namespace DevExpress.Xpf.Printing {
 			return exportServiceClientFactory.Create(new EndpointAddress(ServiceUri));
 		}
 		/// <summary>
-		/// The context's events come from service callbacks; the returned action runs their
-		/// handling on the thread that started the export (the UI thread), or at once where that
-		/// thread has no synchronization context.
-		/// </summary>
-		static Action<Action> CreateStartingThreadInvoker() {
-			SynchronizationContext synchronizationContext = SynchronizationContext.Current;
-			return action => {
-				if(synchronizationContext != null)
-					synchronizationContext.Post(state => action(), null);
-				else
-					action();
-			};
-		}
-		/// <summary>
 		/// Starts the upload; the export follows once the document is on the service.
 		/// </summary>
-		void StartExport(IExportingOperationContext context, Action<Action> invoke) {
+		void StartExport(IExportingOperationContext context) {
 			context.Started += (s, e) => context.StartExport();
-			context.Progress += (s, e) => invoke(() => progressStrategy.ProgressValue = e.ProgressPosition);
+			context.Progress += (s, e) => progressStrategy.ProgressValue = e.ProgressPosition;
 			progressStrategy.ProgressValue = 0;
 			progressStrategy.ProgressVisibility = true;
 			context.StartUpload();

@@ -2,7 +2,7 @@
 // folder (the page XAML format is described on DesignProperties). A session edits its own copy of
 // the page XAML: the edit actions are applied to it as plain XML, SaveReport writes it back to the
 // report file (and the watermark to <reportName>.watermark), ClearReport drops it. The field list
-// is answered from the folder's schema.xml. Image and layout-command actions are not applied.
+// is answered from the folder's schema.xml. Layout-command actions are not applied.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -281,6 +281,8 @@ namespace DevExpress.XtraReports.Service {
 					DesignSession session = GetSession(reportId);
 					foreach(AssignWatermarkAction action in editActions.OfType<AssignWatermarkAction>())
 						session.Watermark = action.Watermark;
+					foreach(ChangeImageAction action in editActions.OfType<ChangeImageAction>())
+						ChangeImage(session, action);
 					ApplyEditActions(session.Page, editActions.Where(a => !(a is AssignWatermarkAction)));
 					return session.Page.ToString();
 				}
@@ -331,6 +333,18 @@ namespace DevExpress.XtraReports.Service {
 		}
 		#endregion
 
+		/// <summary>
+		/// The picture is kept as the file &lt;reportName&gt;.&lt;controlName&gt;.image beside the report, and the
+		/// picture control shows it through an Image child.
+		/// </summary>
+		void ChangeImage(DesignSession session, ChangeImageAction action) {
+			XElement control = FindControl(session.Page, action.ControlName);
+			string path = Path.GetFullPath(Path.Combine(reportsFolder, session.ReportName + "." + action.ControlName + ".image"));
+			File.WriteAllBytes(path, action.Image);
+			control.SetAttributeValue(Design("HasImage"), "True");
+			control.RemoveNodes();
+			control.Add(new XElement(session.Page.Name.Namespace + "Image", new XAttribute("Source", new Uri(path).AbsoluteUri), new XAttribute("Stretch", "Uniform")));
+		}
 		class DesignSession {
 			public string ReportName;
 			public XElement Page;

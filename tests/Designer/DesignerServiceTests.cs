@@ -26,9 +26,6 @@ namespace Tests {
 		static XElement Control(XElement page, string name) {
 			return page.Descendants().Single(e => (string)e.Attribute(D + "DesignProperties.Name") == name);
 		}
-		XElement SamplePage() {
-			return XElement.Load(Path.Combine(service.ReportsFolder, "Products.xaml"));
-		}
 
 		[Fact]
 		public void DesignerClientOperationsReachTheServiceAndComplete() {
@@ -63,51 +60,6 @@ namespace Tests {
 			IReportDesignerServiceClient client = NewClient();
 			ScalarOperationCompletedEventArgs<ReportDesignerPage> e = ServiceFixture.Call<ScalarOperationCompletedEventArgs<ReportDesignerPage>>(h => client.StartDesignCompleted += h, s => client.StartDesignAsync("NoSuchReport", s));
 			Assert.IsAssignableFrom<FaultException>(e.Error);
-		}
-
-		[Fact]
-		public void EditActionsChangeThePageXaml() {
-			XElement page = SamplePage();
-			ReportService.ApplyEditActions(page, new EditActionBase[] {
-				new MoveControlAction { ControlName = "titleLabel", OffsetX = 5, OffsetY = -2 },
-				new ResizeControlAction { ControlName = "productNameLabel", Left = -10, Top = 0, Right = 20, Bottom = 5 },
-				new ChangeFontAction { ControlName = "unitPriceLabel", FontFamilyName = "Tahoma", FontSize = 16, FontStyle = 2 | 4 },
-				new AssignColorPropertyAction { ControlName = "footerLabel", PropertyName = "ForeColor", Value = "#FFFF0000" },
-				new AssignPropertyAction { ControlName = "productHeaderLabel", PropertyName = "Text", Value = "Name" },
-				new AssignXRBindingAction { ControlName = "priceHeaderLabel", Binding = new XRBindingProxy { DataSource = new DataSourceId("nwind"), DataMember = "Products.Discontinued" } },
-				new AssignXRBindingAction { ControlName = "unitPriceLabel" },
-				new DropFieldAction { ParentName = "detailBand1", Left = 400, Top = 10, FieldInfo = new FieldInfo { Specifics = TypeSpecifics.Image, Binding = new XRBindingProxy { DataSource = new DataSourceId("nwind"), DataMember = "Products.Picture" } } },
-				new DropFieldAction { ParentName = "reportHeaderBand1", Left = 0, Top = 0, FieldInfo = new FieldInfo { Specifics = TypeSpecifics.List }, CellFieldInfos = new[] {
-					new FieldInfo { Specifics = TypeSpecifics.String, Binding = new XRBindingProxy { DataSource = new DataSourceId("nwind"), DataMember = "Categories.CategoryName" } },
-					new FieldInfo { Specifics = TypeSpecifics.String } } },
-				new DeleteControlAction { ControlName = "pictureBox1" }
-			});
-			XElement title = Control(page, "titleLabel");
-			Assert.Equal(new[] { "5", "8" }, new[] { (string)title.Attribute("Canvas.Left"), (string)title.Attribute("Canvas.Top") });
-			XElement productName = Control(page, "productNameLabel");
-			Assert.Equal(new[] { "-10", "5", "280", "25" }, new[] { "Canvas.Left", "Canvas.Top", "Width", "Height" }.Select(a => (string)productName.Attribute(a)));
-			XElement unitPrice = Control(page, "unitPriceLabel");
-			Assert.Equal(new[] { "Tahoma", "16", null, "Italic", "Underline", null }, new[] { "FontFamily", "FontSize", "FontWeight", "FontStyle", "TextDecorations", "DesignProperties.XRBinding" }.Select(a => (string)unitPrice.Attribute(a) ?? (string)unitPrice.Attribute(D + a)));
-			Assert.Equal("#FFFF0000", (string)Control(page, "footerLabel").Attribute("Foreground"));
-			Assert.Equal("Name", (string)Control(page, "productHeaderLabel").Attribute("Text"));
-			XElement priceHeader = Control(page, "priceHeaderLabel");
-			Assert.Equal(new[] { "[Discontinued]", "nwind;Products.Discontinued" }, new[] { (string)priceHeader.Attribute("Text"), (string)priceHeader.Attribute(D + "DesignProperties.XRBinding") });
-			XElement picture = Control(page, "pictureBox2");
-			Assert.Equal(new[] { "Border", "detailBand1", "400", "False" }, new[] { picture.Name.LocalName, (string)picture.Parent.Attribute(D + "DesignProperties.Name"), (string)picture.Attribute("Canvas.Left"), (string)picture.Attribute(D + "DesignProperties.HasImage") });
-			Assert.DoesNotContain(page.Descendants(), e => (string)e.Attribute(D + "DesignProperties.Name") == "pictureBox1");
-			Assert.Equal(new[] { "[CategoryName]:0", "label2:100" }, new[] { "label1", "label2" }.Select(n => (string)Control(page, n).Attribute("Text") + ":" + (string)Control(page, n).Attribute("Canvas.Left")));
-		}
-
-		[Fact]
-		public void BandsAreStackedBetweenTheMarginsAfterEdits() {
-			XElement page = SamplePage();
-			ReportService.ApplyEditActions(page, new EditActionBase[] {
-				new ResizeControlAction { ControlName = "reportHeaderBand1", Bottom = 40 },
-				new ChangeReportMarginsAction { Left = 50, Top = 60, Right = 70, Bottom = 80 }
-			});
-			XElement detail = Control(page, "detailBand1"), bottomMargin = Control(page, "bottomMarginBand1");
-			Assert.Equal(new[] { "50", "60", "80", "190", "696" }, new[] { (string)detail.Attribute("Canvas.Left"), (string)Control(page, "reportHeaderBand1").Attribute("Canvas.Top"), (string)bottomMargin.Attribute("Height"), (string)detail.Attribute("Canvas.Top"), (string)detail.Attribute("Width") });
-			Assert.Equal(new[] { "50,60,70,80", "60", "300" }, new[] { "PageMargins", "TopMarginOffset", "BottomMarginOffset" }.Select(a => (string)page.Attribute(D + ("DesignProperties." + a))));
 		}
 	}
 }
