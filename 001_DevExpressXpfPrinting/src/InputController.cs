@@ -3,7 +3,8 @@ using System.Windows.Input;
 
 namespace DevExpress.Xpf.Printing {
 	/// <summary>
-	/// Passes the preview mouse input of a page view on to the model.
+	/// Passes the preview mouse input of a page view on to the model; the keys that reach the page
+	/// view are left to a derived controller.
 	/// </summary>
 	public class InputController {
 		public IPreviewModel Model { get; set; }
@@ -18,6 +19,8 @@ namespace DevExpress.Xpf.Printing {
 		public virtual void HandlePreviewMouseMove(MouseEventArgs e, FrameworkElement source) {
 			if(Model != null)
 				Model.HandlePreviewMouseMove(e, source);
+		}
+		public virtual void HandleKeyDown(KeyEventArgs e, FrameworkElement source) {
 		}
 	}
 }

@@ -100,9 +100,14 @@ namespace DevExpress.Xpf.Printing {
 			if(PropertyChanged != null)
 				PropertyChanged(this, new PropertyChangedEventArgs(((MemberExpression)property.Body).Member.Name));
 		}
+		/// <summary>
+		/// Without a handler the error is shown to the user.
+		/// </summary>
 		protected void RaiseOperationError(Exception error, EventHandler<FaultEventArgs> handler) {
 			if(handler != null)
 				handler(this, new FaultEventArgs(error));
+			else
+				DialogService.ShowInformation(error.Message, PrintingLocalizer.GetString(PrintingStringId.PreviewCaption));
 		}
 		static double GetLength(double length, double actualLength) {
 			return double.IsNaN(length) ? actualLength : length;

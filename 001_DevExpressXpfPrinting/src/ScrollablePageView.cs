@@ -144,6 +144,15 @@ namespace DevExpress.Xpf.Printing {
 			if(Model != null)
 				Model.InputController.HandlePreviewMouseMove(e, this);
 		}
+		/// <summary>
+		/// The keys come here before they bubble to the ScrollViewer, which scrolls with the ones that
+		/// are left unhandled.
+		/// </summary>
+		protected override void OnKeyDown(KeyEventArgs e) {
+			base.OnKeyDown(e);
+			if(Model != null)
+				Model.InputController.HandleKeyDown(e, this);
+		}
 		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e) {
 			base.OnMouseLeftButtonDown(e);
 			if(pageDraggingImplementer != null && !e.Handled)

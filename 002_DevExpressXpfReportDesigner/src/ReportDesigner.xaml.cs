@@ -1,5 +1,7 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using DevExpress.Xpf.Core.WPFCompatibility;
 using DevExpress.Xpf.Printing;
 
@@ -44,17 +46,27 @@ namespace DevExpress.Xpf.ReportDesigner {
         }
 
         /// <summary>
-        /// Opens the report once the control is loaded and both names are set; a later change of
+        /// The service reaches the model on its own, so that the wizard can make a first report.
+        /// The report opens once the control is loaded and both names are set; a later change of
         /// either name opens the report it names.
         /// </summary>
         void StartDesignIfReady() {
-            if(!IsLoaded || string.IsNullOrEmpty(ServiceUri) || string.IsNullOrEmpty(ReportName))
-                return;
-            if(Model.ServiceUri == ServiceUri && Model.ReportName == ReportName)
-                return;
+            bool isOpened = Model.ServiceUri == ServiceUri && Model.ReportName == ReportName;
             Model.ServiceUri = ServiceUri;
+            Model.CommandContainer.RaiseAllCommandsChanged();
+            if(!IsLoaded || string.IsNullOrEmpty(ServiceUri) || string.IsNullOrEmpty(ReportName) || isOpened)
+                return;
             Model.ReportName = ReportName;
             Model.StartDesign();
+        }
+
+        void fontSizeBox_DropDownClosed(object sender, EventArgs e) {
+            fontSizeBox.GetBindingExpression(ComboBox.TextProperty).UpdateSource();
+        }
+
+        void fontSizeBox_KeyDown(object sender, KeyEventArgs e) {
+            if(e.Key == Key.Enter)
+                fontSizeBox.GetBindingExpression(ComboBox.TextProperty).UpdateSource();
         }
 
         void fieldList_DragFieldListNode(object sender, DragFieldListNodeEventArgs e) {

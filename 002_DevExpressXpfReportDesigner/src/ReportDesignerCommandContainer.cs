@@ -183,7 +183,7 @@ namespace DevExpress.Xpf.ReportDesigner {
         }
 
         /// <summary>
-        /// When the wizard has made a report, the designer opens it.
+        /// When the wizard has made a report, the designer opens it; an error is shown.
         /// </summary>
         void LaunchWizard() {
             var launcher = container.Resolve<IReportWizardLauncherService>();
@@ -192,7 +192,7 @@ namespace DevExpress.Xpf.ReportDesigner {
             launcher.Start(new ReportWizardServiceClientFactory().CreateForReportService(Model.ServiceUri));
         }
         void launcher_Completed(object sender, ScalarOperationCompletedEventArgs<string> e) {
-            if(e.Cancelled || e.Error != null || string.IsNullOrEmpty(e.Result))
+            if(Model.TryProcessError(e) || string.IsNullOrEmpty(e.Result))
                 return;
             Model.ReportName = e.Result;
             Model.StartDesign();

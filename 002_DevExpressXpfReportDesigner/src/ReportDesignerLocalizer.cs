@@ -32,11 +32,14 @@ namespace DevExpress.Xpf.ReportDesigner
             AddString(ReportDesignerStringId.Toolbar_PageSetup, "Page Setup");
             AddString(ReportDesignerStringId.Toolbar_EditWatermark, "Watermark");
             AddString(ReportDesignerStringId.Toolbar_Delete, "Delete");
+            AddString(ReportDesignerStringId.Toolbar_SelectParent, "Select Parent");
             AddString(ReportDesignerStringId.Toolbar_FontName, "Font");
             AddString(ReportDesignerStringId.Toolbar_FontSize, "Size");
             AddString(ReportDesignerStringId.Toolbar_FontBold, "Bold");
             AddString(ReportDesignerStringId.Toolbar_FontItalic, "Italic");
             AddString(ReportDesignerStringId.Toolbar_FontUnderline, "Underline");
+            AddString(ReportDesignerStringId.Toolbar_BackColor, "Background");
+            AddString(ReportDesignerStringId.Toolbar_ForeColor, "Foreground");
             AddString(ReportDesignerStringId.Toolbar_TextAlignLeft, "Align Text Left");
             AddString(ReportDesignerStringId.Toolbar_TextAlignCenter, "Center Text");
             AddString(ReportDesignerStringId.Toolbar_TextAlignRight, "Align Text Right");

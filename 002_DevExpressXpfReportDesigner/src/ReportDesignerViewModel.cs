@@ -333,6 +333,7 @@ using DevExpress.XtraPrinting.Drawing;
         }
 
         bool ignoreInvokeEditActions = false;
+        bool isSavePending;
         /// <summary>
         /// Only one edit request is in flight at a time. Hit testing is turned off and later
         /// actions are dropped until the response with the new page content has been applied.
@@ -353,13 +354,15 @@ using DevExpress.XtraPrinting.Drawing;
                 SetPageContent(e.Result);
             else
                 PageContent.IsHitTestVisible = true;
+            if(isSavePending)
+                SaveReport();
         }
 
         /// <summary>
         /// Returns true when the call was cancelled or failed. A failure shows its message to the
         /// user, and a cancellation shows nothing.
         /// </summary>
-        bool TryProcessError(AsyncCompletedEventArgs e) {
+        internal bool TryProcessError(AsyncCompletedEventArgs e) {
             if(e.Cancelled)
                 return true;
             if(e.Error != null) {
@@ -685,6 +688,9 @@ using DevExpress.XtraPrinting.Drawing;
         }
 
         public void Clear() {
+            // An open text edit belongs to the report that is left: it goes without sending anything.
+            TextEditService.EndEditing(false);
+            isSavePending = false;
             if (reportSessionId != null) {
                 // The server session is released through the current client before that client is
                 // closed.
@@ -732,8 +738,15 @@ using DevExpress.XtraPrinting.Drawing;
             IsLoading = false;
         }
 
+        /// <summary>
+        /// An open text edit is sent first. While an edit is in flight, the save waits for its
+        /// answer, so that the saved report holds it.
+        /// </summary>
         internal void SaveReport() {
-            Client.SaveReportAsync(reportSessionId, null);
+            TextEditService.EndEditing(true);
+            isSavePending = ignoreInvokeEditActions;
+            if(!isSavePending)
+                Client.SaveReportAsync(reportSessionId, null);
             // Cleared in Client_SaveReportCompleted, whether the save worked or not.
             IsLoading = true;
         }

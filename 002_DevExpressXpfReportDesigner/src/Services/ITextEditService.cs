@@ -10,8 +10,9 @@ namespace DevExpress.Xpf.ReportDesigner.Services {
 		void SetPropertyValue(DependencyProperty property, object value);
 		void StartEditing(FrameworkElement control);
 		/// <summary>
-		/// Sends the new text and any changed font or colour, then removes the editor.
+		/// Sends the new text and any changed font, colour or alignment when applyChanges is set,
+		/// then removes the editor.
 		/// </summary>
-		void EndEditing();
+		void EndEditing(bool applyChanges);
 	}
 }

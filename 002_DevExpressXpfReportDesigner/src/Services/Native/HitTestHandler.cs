@@ -70,7 +70,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 				// A click on the edited label belongs to the editor.
 				if(handle == null && element == editedControl)
 					return;
-				textEditService.EndEditing();
+				textEditService.EndEditing(true);
 			}
 			if(handle == null && element == null) {
 				selectionService.SetSelectedControls(new NameDetailPathPair[0]);

@@ -9,7 +9,8 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 	/// <summary>
 	/// Edits a label's text in place: a text box over the label, in the drawing container, with the
 	/// label's text, font, colours and alignment. While editing, these properties are read and
-	/// written on the text box; ending the edit sends what differs from the label and commits it.
+	/// written on the text box; ending the edit sends what differs from the label and commits it,
+	/// or, when the report is left, removes the editor without sending anything.
 	/// Labels, the controls whose text can be edited, are TextBlocks (see DesignProperties).
 	/// </summary>
 	public class TextEditService : ITextEditService {
@@ -39,7 +40,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 			editor.SetValue(property, value);
 		}
 		public void StartEditing(FrameworkElement control) {
-			EndEditing();
+			EndEditing(true);
 			label = (TextBlock)control;
 			editor = new TextBox {
 				Text = label.Text,
@@ -50,9 +51,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 				FontWeight = label.FontWeight,
 				FontStyle = label.FontStyle,
 				TextDecorations = label.TextDecorations,
-				// The text box aligns its text by its content alignment while its own TextAlignment
-				// is not set.
-				HorizontalContentAlignment = TextAlignmentHelper.MapTextAlignmentToHorizontalAlignment(label.TextAlignment),
+				TextAlignment = label.TextAlignment,
 				TextWrapping = label.TextWrapping,
 				Background = new SolidColorBrush(label.GetBackColor()),
 				Foreground = new SolidColorBrush(label.GetForeColor()),
@@ -71,9 +70,22 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 				((TextBox)s).SelectAll();
 			};
 		}
-		public void EndEditing() {
+		public void EndEditing(bool applyChanges) {
 			if(editor == null)
 				return;
+			if(applyChanges)
+				ApplyChanges();
+			drawingContainerProvider.DrawingContainer.Children.Remove(editor);
+			label.Visibility = Visibility.Visible;
+			editor = null;
+			label = null;
+		}
+		#endregion
+
+		/// <summary>
+		/// Sends what differs from the label and commits it.
+		/// </summary>
+		void ApplyChanges() {
 			string name = label.GetDesignName();
 			if(editor.Text != label.Text)
 				changeService.ChangeText(name, editor.Text);
@@ -84,21 +96,15 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 			int fontStyle = ReportDesignerCommandContainer.GetFontStyle(editor.FontWeight, editor.FontStyle, editor.TextDecorations);
 			if(fontStyle != ReportDesignerCommandContainer.GetFontStyle(label.FontWeight, label.FontStyle, label.TextDecorations))
 				changeService.ChangeFontStyle(name, fontStyle);
-			TextAlignment textAlignment = TextAlignmentHelper.MapHorizontalAlignmentToTextAlignment(editor.HorizontalContentAlignment);
-			if(textAlignment != label.TextAlignment)
-				changeService.ChangeTextAlignment(name, textAlignment);
+			if(editor.TextAlignment != label.TextAlignment)
+				changeService.ChangeTextAlignment(name, editor.TextAlignment);
 			Color backColor = ((SolidColorBrush)editor.Background).Color;
 			if(backColor != label.GetBackColor())
 				changeService.ChangeBackColor(name, backColor);
 			Color foreColor = ((SolidColorBrush)editor.Foreground).Color;
 			if(foreColor != label.GetForeColor())
 				changeService.ChangeForeColor(name, foreColor);
-			drawingContainerProvider.DrawingContainer.Children.Remove(editor);
-			label.Visibility = Visibility.Visible;
-			editor = null;
-			label = null;
 			changeService.CommitChanges();
 		}
-		#endregion
 	}
 }
