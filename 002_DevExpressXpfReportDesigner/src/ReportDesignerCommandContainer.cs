@@ -129,14 +129,13 @@ namespace DevExpress.Xpf.ReportDesigner {
         }
 
         /// <summary>
-        /// The first selected control is the action's ControlName; the other selected controls
-        /// are passed as one string[] parameter.
+        /// The first selected control is the action's ControlName; the names of the other selected
+        /// controls are the parameters, one each (a string[] is not a type the contract knows).
         /// </summary>
         void AddExecuteCommand<T>(ReportDesignerCommand command) where T : ExecuteCommandAction, new() {
             Add(command, p => {
                 string[] names = SelectionService.GetSelectedControls().Select(x => x.Name).ToArray();
-                string[] others = names.Skip(1).ToArray();
-                ChangeService.ExecuteCommand(new T { ControlName = names[0], Parameters = others.Length > 0 ? new object[] { others } : null });
+                ChangeService.ExecuteCommand(new T { ControlName = names[0], Parameters = names.Skip(1).ToArray<object>() });
                 ChangeService.CommitChanges();
             }, HasSelection);
         }

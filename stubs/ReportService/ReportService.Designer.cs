@@ -2,7 +2,8 @@
 // folder (the page XAML format is described on DesignProperties). A session edits its own copy of
 // the page XAML: the edit actions are applied to it as plain XML, SaveReport writes it back to the
 // report file (and the watermark to <reportName>.watermark), ClearReport drops it. The field list
-// is answered from the folder's schema.xml. Layout-command actions are not applied.
+// is answered from the folder's schema.xml. The layout and order commands act on the controls they
+// name (ControlName, then the parameters) that share the first one's parent band.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,6 +22,8 @@ namespace DevExpress.XtraReports.Service {
 	public partial class ReportService : IAsyncReportDesignerService {
 		static readonly XNamespace DesignNamespace = "clr-namespace:DevExpress.Xpf.ReportDesigner.Native;assembly=ReportDesigner";
 		const string BandTypePrefix = "DevExpress.XtraReports.UI.";
+		// The designer's snap grid step (SnapGridPainterService), in page units.
+		const double GridStep = 12;
 		readonly Dictionary<ReportSessionId, DesignSession> sessions = new Dictionary<ReportSessionId, DesignSession>();
 
 		#region designer helpers
@@ -193,8 +196,71 @@ namespace DevExpress.XtraReports.Service {
 				if(binding != null && isLabel)
 					control.SetAttributeValue("Text", "[" + binding.DataMember.Split('.').Last() + "]");
 			}
+			ExecuteCommandAction commandAction = action as ExecuteCommandAction;
+			if(commandAction != null && control.Parent != null && control.Parent != page)
+				ExecuteCommand(control, commandAction);
 			if(action is DeleteControlAction && control.Parent != null)
 				control.Remove();
+		}
+		/// <summary>
+		/// A layout or order command on the first control and those of the others named that share
+		/// its parent. The aligns and sizes follow the first control (the toolbar's "Align Centers"
+		/// and "Align Middles" are AlignVerticalCenter and AlignHorizontalCenter); the spacings take
+		/// the controls in order of position, the first of them staying; the centring moves them as
+		/// one group within the parent.
+		/// </summary>
+		static void ExecuteCommand(XElement first, ExecuteCommandAction action) {
+			XElement parent = first.Parent;
+			string[] names = (action.Parameters ?? new object[0]).OfType<string>().Concat(new[] { action.ControlName }).ToArray();
+			List<XElement> controls = parent.Elements().Where(e => names.Contains((string)e.Attribute(Design("Name")))).ToList();
+			switch(action) {
+				case AlignLeftCommandAction _: Align(first, controls, "Canvas.Left", "Width", 0); break;
+				case AlignVerticalCenterCommandAction _: Align(first, controls, "Canvas.Left", "Width", 0.5); break;
+				case AlignRightCommandAction _: Align(first, controls, "Canvas.Left", "Width", 1); break;
+				case AlignTopCommandAction _: Align(first, controls, "Canvas.Top", "Height", 0); break;
+				case AlignHorizontalCenterCommandAction _: Align(first, controls, "Canvas.Top", "Height", 0.5); break;
+				case AlignBottomCommandAction _: Align(first, controls, "Canvas.Top", "Height", 1); break;
+				case AlignInWidthCommandAction _: Align(first, controls, "Width", "Width", 0); break;
+				case AlignInHeightCommandAction _: Align(first, controls, "Height", "Height", 0); break;
+				case AlignInSizeCommandAction _: Align(first, controls, "Width", "Width", 0); Align(first, controls, "Height", "Height", 0); break;
+				case EqualSpacingHorizontallyCommandAction _: Space(controls, "Canvas.Left", "Width", (gap, equalGap) => equalGap); break;
+				case IncreaseHorizontalSpacingCommandAction _: Space(controls, "Canvas.Left", "Width", (gap, equalGap) => gap + GridStep); break;
+				case DecreaseHorizontalSpacingCommandAction _: Space(controls, "Canvas.Left", "Width", (gap, equalGap) => Math.Max(0, gap - GridStep)); break;
+				case RemoveHorizontalSpacingCommandAction _: Space(controls, "Canvas.Left", "Width", (gap, equalGap) => 0); break;
+				case EqualSpacingVerticallyCommandAction _: Space(controls, "Canvas.Top", "Height", (gap, equalGap) => equalGap); break;
+				case IncreaseVerticalSpacingCommandAction _: Space(controls, "Canvas.Top", "Height", (gap, equalGap) => gap + GridStep); break;
+				case DecreaseVerticalSpacingCommandAction _: Space(controls, "Canvas.Top", "Height", (gap, equalGap) => Math.Max(0, gap - GridStep)); break;
+				case RemoveVerticalSpacingCommandAction _: Space(controls, "Canvas.Top", "Height", (gap, equalGap) => 0); break;
+				case LayoutCenterHorizontallyCommandAction _: Center(parent, controls, "Canvas.Left", "Width"); break;
+				case LayoutCenterVerticallyCommandAction _: Center(parent, controls, "Canvas.Top", "Height"); break;
+				case BringToFrontCommandAction _: controls.ForEach(c => { c.Remove(); parent.Add(c); }); break;
+				case SendToBackCommandAction _: controls.Reverse(); controls.ForEach(c => { c.Remove(); parent.AddFirst(c); }); break;
+			}
+		}
+		/// <summary>
+		/// Sets each control's value to the first one's, moved by k times the difference of their
+		/// sizes: k = 0 lines up the starts (or, given a size as the value, copies that size), 0.5 the
+		/// centres, 1 the ends.
+		/// </summary>
+		static void Align(XElement first, List<XElement> controls, string value, string size, double k) {
+			foreach(XElement control in controls)
+				SetDouble(control, value, GetDouble(first, value) + k * (GetDouble(first, size) - GetDouble(control, size)));
+		}
+		/// <summary>
+		/// Places the controls, in order of position, one after another: each gap becomes newGap(the
+		/// gap, the gap that spreads them evenly between the first start and the last end).
+		/// </summary>
+		static void Space(List<XElement> controls, string position, string size, Func<double, double, double> newGap) {
+			XElement[] ordered = controls.OrderBy(c => GetDouble(c, position)).ToArray();
+			double[] starts = ordered.Select(c => GetDouble(c, position)).ToArray(), sizes = ordered.Select(c => GetDouble(c, size)).ToArray();
+			double equalGap = (starts.Last() + sizes.Last() - starts[0] - sizes.Sum()) / Math.Max(1, ordered.Length - 1);
+			for(int i = 1; i < ordered.Length; i++)
+				SetDouble(ordered[i], position, GetDouble(ordered[i - 1], position) + sizes[i - 1] + newGap(starts[i] - starts[i - 1] - sizes[i - 1], equalGap));
+		}
+		static void Center(XElement parent, List<XElement> controls, string position, string size) {
+			double start = controls.Min(c => GetDouble(c, position)), end = controls.Max(c => GetDouble(c, position) + GetDouble(c, size));
+			foreach(XElement control in controls)
+				SetDouble(control, position, GetDouble(control, position) + (GetDouble(parent, size) - start - end) / 2);
 		}
 		/// <summary>
 		/// The left and right margins are the page's; the top and bottom ones are the heights of the
