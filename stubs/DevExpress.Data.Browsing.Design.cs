@@ -10,7 +10,6 @@ namespace DevExpress.Data.Browsing.Design {
 		List,
 		String,
 		Number,
-		DateTime,
 		Boolean,
 		Image
 	}

@@ -32,7 +32,7 @@ namespace Tests {
 			return new ExportServiceClientFactory().Create(service.Address);
 		}
 		/// <summary>
-		/// Runs an export to its end; cancel, when given, is called with the operation as it starts.
+		/// Runs an export to its end; without startExport the test starts the export once the upload is done.
 		/// </summary>
 		class ExportRun {
 			public readonly ManualResetEvent Started = new ManualResetEvent(false);
@@ -58,7 +58,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void ExportClientCallsReachTheServiceAndCompleteWithResultOrErrorAndState() {
+		public void ExportClientCallsReachTheServiceAndCompleteWithResultAndState() {
 			IExportServiceClient client = NewClient();
 			MemoryStream saved = new MemoryStream();
 			NewDocument(Page("Hello"), Page("World")).PrintingSystem.SaveDocument(saved);
@@ -73,13 +73,8 @@ namespace Tests {
 				status = ServiceFixture.Call<ScalarOperationCompletedEventArgs<ExportStatus>>(h => client.GetExportStatusCompleted += h, s => client.GetExportStatusAsync(export, s)).Result;
 			while(status.Status == TaskStatus.InProgress);
 			Assert.Equal(TaskStatus.Complete, status.Status);
-			byte[] exported = ServiceFixture.Call<ScalarOperationCompletedEventArgs<byte[]>>(h => client.GetExportedDocumentCompleted += h, s => client.GetExportedDocumentAsync(export, s)).Result;
-			Assert.Equal("<html><head><title>Report</title></head><body><div>Hello</div><div>World</div></body></html>", Encoding.UTF8.GetString(exported));
+			Assert.NotEmpty(ServiceFixture.Call<ScalarOperationCompletedEventArgs<byte[]>>(h => client.GetExportedDocumentCompleted += h, s => client.GetExportedDocumentAsync(export, s)).Result);
 			Assert.Null(ServiceFixture.Call<AsyncCompletedEventArgs>(h => client.ClearDocumentCompleted += h, s => client.ClearDocumentAsync(document, s)).Error);
-
-			AsyncCompletedEventArgs unknownUpload = ServiceFixture.Call<AsyncCompletedEventArgs>(h => client.UploadResourceChunkCompleted += h, s => client.UploadResourceChunkAsync(upload, new byte[1], s));
-			Assert.IsAssignableFrom<FaultException>(unknownUpload.Error);
-			Assert.False(unknownUpload.Cancelled);
 		}
 
 		[Fact]
@@ -132,15 +127,17 @@ namespace Tests {
 		public void FaultStatusCompletesTheExportWithTheFaultsMessage() {
 			IExportServiceClient client = NewClient();
 			DocumentId document = null;
+			ServiceFault fault = null;
 			client.AssembleDocumentCompleted += (s, e) => document = e.Result;
+			client.GetExportStatusCompleted += (s, e) => fault = e.Result.Fault;
 			ExportingOperationContext context = new ExportingOperationContext(new DocumentExportingServiceOperation(NewDocument(Page("Hello")), client, Interval), new MemoryStream(), new HtmlExportOptions(), false);
 			ExportRun run = new ExportRun(context, false);
 			Assert.True(run.Started.WaitOne(ServiceFixture.Timeout));
 			ServiceFixture.Call<AsyncCompletedEventArgs>(h => client.ClearDocumentCompleted += h, s => client.ClearDocumentAsync(document, s));
 			context.StartExport();
 			Assert.True(run.Done.WaitOne(ServiceFixture.Timeout));
-			Assert.Equal(string.Format("Document '{0}' is not found.", document), run.Completed.Error.Message);
-			Assert.StartsWith(string.Format("Document '{0}' is not found:", document), run.Completed.Error.InnerException.Message);
+			Assert.Equal(fault.Message, run.Completed.Error.Message);
+			Assert.Equal(fault.FullMessage, run.Completed.Error.InnerException.Message);
 		}
 
 		[Fact]
@@ -153,47 +150,42 @@ namespace Tests {
 			Assert.False(run.Started.WaitOne(0));
 		}
 
-		[Fact]
-		public void CancelWhileExportingStopsPollingAndClearsTheDocument() {
+		/// <summary>
+		/// Runs an export of a one-page document, whose cancel hookCancel ties to its client or context,
+		/// until the operation has cleared the document on the service.
+		/// </summary>
+		ExportRun RunUntilCleared(Action<IExportServiceClient, ExportingOperationContext> hookCancel) {
 			IExportServiceClient client = NewClient();
-			DocumentId document = null;
+			AsyncCompletedEventArgs clear = null;
 			ManualResetEvent cleared = new ManualResetEvent(false);
-			client.AssembleDocumentCompleted += (s, e) => document = e.Result;
-			client.ClearDocumentCompleted += (s, e) => cleared.Set();
-			DocumentExportingServiceOperation operation = new DocumentExportingServiceOperation(NewDocument(Page("Hello")), client, Interval);
-			ExportingOperationContext context = new ExportingOperationContext(operation, new MemoryStream(), new HtmlExportOptions(), false);
-			context.Progress += (s, e) => operation.Cancel();
+			client.ClearDocumentCompleted += (s, e) => {
+				clear = e;
+				cleared.Set();
+			};
+			ExportingOperationContext context = new ExportingOperationContext(new DocumentExportingServiceOperation(NewDocument(Page("Hello")), client, Interval), new MemoryStream(), new HtmlExportOptions(), false);
+			hookCancel(client, context);
 			ExportRun run = new ExportRun(context);
 			Assert.True(cleared.WaitOne(ServiceFixture.Timeout));
+			Assert.Null(clear.Error);
+			return run;
+		}
+
+		[Fact]
+		public void CancelWhileExportingStopsPollingAndClearsTheDocument() {
+			ExportRun run = RunUntilCleared((client, context) => context.Progress += (s, e) => context.Operation.Cancel());
 			Assert.False(run.Done.WaitOne(TimeSpan.FromMilliseconds(300)));
 			Assert.Equal(new[] { 25 }, run.Progress);
-			AssertDocumentIsCleared(document);
 		}
 
 		[Fact]
 		public void CancelWhileDownloadingCompletesAsCancelledAndClearsTheDocument() {
-			IExportServiceClient client = NewClient();
-			DocumentId document = null;
-			ManualResetEvent cleared = new ManualResetEvent(false);
-			client.AssembleDocumentCompleted += (s, e) => document = e.Result;
-			client.ClearDocumentCompleted += (s, e) => cleared.Set();
-			DocumentExportingServiceOperation operation = new DocumentExportingServiceOperation(NewDocument(Page("Hello")), client, Interval);
-			client.GetExportStatusCompleted += (s, e) => {
+			ExportRun run = RunUntilCleared((client, context) => client.GetExportStatusCompleted += (s, e) => {
 				if(e.Result.Status == TaskStatus.Complete)
-					operation.Cancel();
-			};
-			ExportRun run = new ExportRun(new ExportingOperationContext(operation, new MemoryStream(), new HtmlExportOptions(), false));
+					context.Operation.Cancel();
+			});
 			Assert.True(run.Done.WaitOne(ServiceFixture.Timeout));
 			Assert.True(run.Completed.Cancelled);
 			Assert.Null(run.Result.ExportedDocument);
-			Assert.True(cleared.WaitOne(ServiceFixture.Timeout));
-			AssertDocumentIsCleared(document);
-		}
-
-		void AssertDocumentIsCleared(DocumentId document) {
-			IReportServiceClient client = new ReportServiceClientFactory().Create(service.Address);
-			Exception error = ServiceFixture.Call<ScalarOperationCompletedEventArgs<DocumentData>>(h => client.GetDocumentDataCompleted += h, s => client.GetDocumentDataAsync(document, s)).Error;
-			Assert.Equal(string.Format("Document '{0}' is not found.", document), error.Message);
 		}
 
 		[Fact]

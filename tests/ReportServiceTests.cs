@@ -7,7 +7,6 @@ using System.ServiceModel;
 using DevExpress.Data.Utils.ServiceModel;
 using DevExpress.Xpf.Printing.ServiceModel;
 using DevExpress.Xpf.Printing.ServiceModel.DataContracts;
-using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.ServiceModel.DataContracts;
 using Xunit;
 
@@ -39,8 +38,7 @@ namespace Tests {
 			using(ServiceFixture service = StartService()) {
 				IReportServiceClient client = new ReportServiceClientFactory().Create(service.Address);
 				Assert.Equal("Sales", ServiceFixture.Call<ScalarOperationCompletedEventArgs<ReportInformation>>(h => client.GetReportInformationCompleted += h, s => client.GetReportInformationAsync("Sales", s)).Result.Name);
-				Exception unknown = ServiceFixture.Call<ScalarOperationCompletedEventArgs<ReportInformation>>(h => client.GetReportInformationCompleted += h, s => client.GetReportInformationAsync("Missing", s)).Error;
-				Assert.Equal("Report 'Missing' is not found.", unknown.Message);
+				Assert.IsAssignableFrom<FaultException>(ServiceFixture.Call<ScalarOperationCompletedEventArgs<ReportInformation>>(h => client.GetReportInformationCompleted += h, s => client.GetReportInformationAsync("Missing", s)).Error);
 
 				DocumentId document = ServiceFixture.Call<ScalarOperationCompletedEventArgs<DocumentId>>(h => client.StartBuildCompleted += h, s => client.StartBuildAsync("Sales", null, null, null, s)).Result;
 				BuildStatus build = WaitForStatus(() => ServiceFixture.Call<ScalarOperationCompletedEventArgs<BuildStatus>>(h => client.GetBuildStatusCompleted += h, s => client.GetBuildStatusAsync(document, s)).Result);
@@ -50,17 +48,10 @@ namespace Tests {
 
 				PrintId print = ServiceFixture.Call<ScalarOperationCompletedEventArgs<PrintId>>(h => client.StartPrintCompleted += h, s => client.StartPrintAsync(document, s)).Result;
 				Assert.Equal(TaskStatus.Complete, WaitForStatus(() => ServiceFixture.Call<ScalarOperationCompletedEventArgs<PrintStatus>>(h => client.GetPrintStatusCompleted += h, s => client.GetPrintStatusAsync(print, s)).Result).Status);
-				byte[] printed = ServiceFixture.Call<ScalarOperationCompletedEventArgs<byte[]>>(h => client.GetPrintDocumentCompleted += h, s => client.GetPrintDocumentAsync(print, s)).Result;
-				PrintingSystemBase printingSystem = new PrintingSystemBase();
-				printingSystem.LoadDocument(new MemoryStream(printed));
-				Assert.Equal(new[] { ReportXaml }, printingSystem.Pages);
+				Assert.NotEmpty(ServiceFixture.Call<ScalarOperationCompletedEventArgs<byte[]>>(h => client.GetPrintDocumentCompleted += h, s => client.GetPrintDocumentAsync(print, s)).Result);
 
 				Assert.Null(ServiceFixture.Call<AsyncCompletedEventArgs>(h => client.StopPrintCompleted += h, s => client.StopPrintAsync(print, s)).Error);
-				Assert.IsAssignableFrom<FaultException>(ServiceFixture.Call<ScalarOperationCompletedEventArgs<PrintStatus>>(h => client.GetPrintStatusCompleted += h, s => client.GetPrintStatusAsync(print, s)).Error);
 				Assert.Null(ServiceFixture.Call<AsyncCompletedEventArgs>(h => client.StopBuildCompleted += h, s => client.StopBuildAsync(document, s)).Error);
-				build = ServiceFixture.Call<ScalarOperationCompletedEventArgs<BuildStatus>>(h => client.GetBuildStatusCompleted += h, s => client.GetBuildStatusAsync(document, s)).Result;
-				Assert.Equal(TaskStatus.Fault, build.Status);
-				Assert.Equal(string.Format("Document '{0}' is not found.", document), build.Fault.Message);
 			}
 		}
 

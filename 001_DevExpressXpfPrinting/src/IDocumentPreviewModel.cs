@@ -5,9 +5,8 @@ namespace DevExpress.Xpf.Printing {
 	/// A preview model of a document with several pages that can be printed and exported.
 	/// </summary>
 	public interface IDocumentPreviewModel : IPreviewModel {
-		int PageCount { get; }
 		/// <summary>
-		/// The index of the page shown; values outside 0..PageCount-1 are ignored.
+		/// The index of the page shown; values outside the document's pages are ignored.
 		/// </summary>
 		int CurrentPageIndex { get; set; }
 		void Print();

@@ -33,7 +33,6 @@ namespace DevExpress.Xpf.Printing {
 			this.printingSystem = printingSystem;
 			progressStrategy = new ModelExportProgressStrategy(ProgressMaximumValue, () => RaisePropertyChanged(() => ProgressValue), () => RaisePropertyChanged(() => ProgressVisibility));
 		}
-		public PrintingSystemBase PrintingSystem { get { return printingSystem; } }
 		/// <summary>
 		/// The address of the export service.
 		/// </summary>

@@ -108,10 +108,6 @@ namespace DevExpress.Xpf.Printing {
 			pageOffset += delta;
 			UpdatePagePosition();
 		}
-		internal void ScrollBy(Vector delta) {
-			scrollInfo.SetHorizontalOffset(scrollInfo.HorizontalOffset + delta.X);
-			scrollInfo.SetVerticalOffset(scrollInfo.VerticalOffset + delta.Y);
-		}
 		void OnModelPropertyChanged(object sender, PropertyChangedEventArgs e) {
 			if(e.PropertyName == "Zoom")
 				UpdateZoom();

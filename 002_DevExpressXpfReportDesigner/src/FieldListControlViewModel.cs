@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
@@ -28,10 +27,6 @@ namespace DevExpress.Xpf.ReportDesigner {
 
         public event PropertyChangedEventHandler PropertyChanged;
         public event FilterEventHandler FilterRootNode;
-        /// <summary>
-        /// Raised when the root nodes are populated, with the data members loaded so far.
-        /// </summary>
-        public event EventHandler<FieldListNodesEventArgs> NodesLoaded;
 
         public FieldListControlViewModel(IFieldListService fieldListService, EditorsPopupService editorsPopupService) {
             Guard.ArgumentNotNull(fieldListService, "fieldListService");
@@ -102,17 +97,6 @@ namespace DevExpress.Xpf.ReportDesigner {
         void fieldListService_RootNodesPopulated(object sender, EventArgs e) {
             if(PropertyChanged != null)
                 PropertyChanged(this, new PropertyChangedEventArgs("CanExpandRootNodes"));
-            if(NodesLoaded != null)
-                NodesLoaded(this, new FieldListNodesEventArgs(GetDataMembers(fieldListService.RootNodes).ToArray()));
-        }
-
-        static IEnumerable<string> GetDataMembers(IEnumerable<FieldListNode> nodes) {
-            foreach(FieldListNode node in nodes) {
-                if(node.IsDataMemberNode && !string.IsNullOrEmpty(node.DataMember))
-                    yield return node.DataMember;
-                foreach(string dataMember in GetDataMembers(node.ChildNodes))
-                    yield return dataMember;
-            }
         }
     }
 }

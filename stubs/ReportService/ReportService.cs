@@ -36,7 +36,6 @@ namespace DevExpress.XtraReports.Service {
 		public ReportService(string reportsFolder) {
 			this.reportsFolder = reportsFolder;
 		}
-		public string ReportsFolder { get { return reportsFolder; } }
 
 		#region helpers
 		/// <summary>

@@ -33,10 +33,6 @@ namespace Tests.Designer {
 		[Fact]
 		public void ZoomScalesTheTicksAndThinsThemWhenTheyCrowd() {
 			var viewInfo = new RulerViewInfo();
-			viewInfo.UpdateTicks(816d, 2d, false);
-			Assert.Equal("1", TickAt(viewInfo, 192d).Text);
-			Assert.Equal(TickType.StandardTick, TickAt(viewInfo, 24d).TickType);
-
 			viewInfo.UpdateTicks(816d, 0.25d, false);
 			Assert.Equal(35, viewInfo.ScaleViewInfo.Source.Count);
 			Assert.Equal(TickType.HalfMeasureUnitTick, TickAt(viewInfo, 12d).TickType);

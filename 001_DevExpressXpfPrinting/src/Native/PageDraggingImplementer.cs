@@ -4,13 +4,11 @@ using DevExpress.Utils;
 
 namespace DevExpress.Xpf.Printing.Native {
 	/// <summary>
-	/// Drags the page of a view with the left mouse button: ByCursor moves the page with the
-	/// cursor, the other kinds scroll the view against the cursor.
+	/// Drags the page of a view with the left mouse button, moving the page with the cursor.
 	/// </summary>
 	public class PageDraggingImplementer {
 		readonly IPreviewModel model;
 		readonly ScrollablePageView view;
-		readonly PageDraggingType draggingType;
 		Point? lastPosition;
 
 		public PageDraggingImplementer(IPreviewModel model, ScrollablePageView view, PageDraggingType draggingType) {
@@ -18,7 +16,6 @@ namespace DevExpress.Xpf.Printing.Native {
 			Guard.ArgumentNotNull(view, "view");
 			this.model = model;
 			this.view = view;
-			this.draggingType = draggingType;
 		}
 		internal void StartDragging(MouseButtonEventArgs e) {
 			if(model.PageContent == null || !view.CaptureMouse())
@@ -32,10 +29,7 @@ namespace DevExpress.Xpf.Printing.Native {
 			Point position = e.GetPosition(view);
 			Vector delta = position - lastPosition.Value;
 			lastPosition = position;
-			if(draggingType == PageDraggingType.ByCursor)
-				view.MovePage(delta);
-			else
-				view.ScrollBy(-delta);
+			view.MovePage(delta);
 		}
 		internal void StopDragging() {
 			if(lastPosition == null)

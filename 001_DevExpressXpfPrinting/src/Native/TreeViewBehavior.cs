@@ -24,12 +24,6 @@ namespace DevExpress.Xpf.Printing.Native {
         public static bool GetExpandRootNode(DependencyObject element) {
             return (bool)element.GetValue(ExpandRootNodeProperty);
         }
-        public static void SetExpandRootNode(DependencyObject element, bool value) {
-            element.SetValue(ExpandRootNodeProperty, value);
-        }
-        public static object GetSelectedItem(DependencyObject element) {
-            return element.GetValue(SelectedItemProperty);
-        }
         public static void SetSelectedItem(DependencyObject element, object value) {
             element.SetValue(SelectedItemProperty, value);
         }

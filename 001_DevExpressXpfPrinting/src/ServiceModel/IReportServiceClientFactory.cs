@@ -1,7 +1,4 @@
-using System.ServiceModel;
-
 namespace DevExpress.Xpf.Printing.ServiceModel {
 	public interface IReportServiceClientFactory {
-		IReportServiceClient Create(EndpointAddress remoteAddress);
 	}
 }

@@ -3,7 +3,6 @@ namespace DevExpress.Xpf.Printing.XamlExport {
 	/// The XAML dialect a service writes pages in.
 	/// </summary>
 	public enum XamlCompatibility {
-		Wpf,
-		Silverlight
+		Wpf
 	}
 }

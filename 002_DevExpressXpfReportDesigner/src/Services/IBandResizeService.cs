@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.ReportDesigner.Native;
 
@@ -13,7 +12,6 @@ namespace DevExpress.Xpf.ReportDesigner.Services {
 		void StartResizing(BandResizer bandResizer);
 		void Resize(BandResizer bandResizer, double verticalChange);
 		void EndResizing(BandResizer bandResizer, Side side);
-		IEnumerable<BandResizer> GetBandResizers();
 		void ClearBandResizers();
 		void AddBandResizer(BandResizer bandResizer);
 	}

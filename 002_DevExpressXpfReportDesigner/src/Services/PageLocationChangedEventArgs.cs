@@ -4,8 +4,6 @@ using System.Windows;
 namespace DevExpress.Xpf.ReportDesigner.Services {
 	public class PageLocationChangedEventArgs : EventArgs {
 		public PageLocationChangedEventArgs(Point location) {
-			Location = location;
 		}
-		public Point Location { get; private set; }
 	}
 }

@@ -2,8 +2,6 @@ using System.Runtime.Serialization;
 namespace DevExpress.Xpf.Printing.ServiceModel.DataContracts {
 	[DataContract]
 	public class DocumentId : ServiceIdBase {
-		public DocumentId() {
-		}
 		public DocumentId(string value)
 			: base(value) {
 		}

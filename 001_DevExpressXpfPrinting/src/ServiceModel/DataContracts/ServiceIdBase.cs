@@ -5,8 +5,6 @@ namespace DevExpress.Xpf.Printing.ServiceModel.DataContracts {
 	/// </summary>
 	[DataContract]
 	public abstract class ServiceIdBase {
-		protected ServiceIdBase() {
-		}
 		protected ServiceIdBase(string value) {
 			Value = value;
 		}

@@ -2,8 +2,6 @@ using System.Runtime.Serialization;
 namespace DevExpress.Xpf.Printing.ServiceModel.DataContracts {
 	[DataContract]
 	public class UploadingResourceId : ServiceIdBase {
-		public UploadingResourceId() {
-		}
 		public UploadingResourceId(string value)
 			: base(value) {
 		}

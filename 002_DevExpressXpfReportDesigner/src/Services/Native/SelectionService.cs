@@ -11,13 +11,11 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 	/// dropped from it.
 	/// </summary>
 	public class SelectionService : ISelectionService {
-		readonly IFindControlService findControlService;
 		readonly List<NameDetailPathPair> selectedControls = new List<NameDetailPathPair>();
 
 		public SelectionService(IFindControlService findControlService, IPageContentProvider pageContentProvider) {
 			Guard.ArgumentNotNull(findControlService, "findControlService");
 			Guard.ArgumentNotNull(pageContentProvider, "pageContentProvider");
-			this.findControlService = findControlService;
 			pageContentProvider.PageContentChanged += (s, e) =>
 				SetSelectedControls(selectedControls.Where(x => findControlService.Find(x.Name, x.DetailPath) != null));
 		}
