@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using DevExpress.Xpf.Printing.Native;
 using DevExpress.Xpf.ReportDesigner.Services;
 using DevExpress.Xpf.ReportDesigner.Services.Native;
@@ -42,6 +43,15 @@ namespace Tests.Designer {
 			// The queue is empty after a commit, and an empty commit sends nothing.
 			changeService.CommitChanges();
 			Assert.Single(invoker.Calls);
+		}
+
+		[Fact]
+		public void GridCommandActionsAreKnownTypesOfTheCommandAction() {
+			// Mono can't serialize an edit action (one of them carries a WPF type), so the list the
+			// serializer reads is checked instead.
+			var knownTypes = typeof(ExecuteCommandAction).GetCustomAttributes(typeof(KnownTypeAttribute), false).Cast<KnownTypeAttribute>().Select(x => x.Type);
+			Assert.Contains(typeof(AlignGridCommandAction), knownTypes);
+			Assert.Contains(typeof(AlignSizeToGridCommandAction), knownTypes);
 		}
 
 		[Fact]

@@ -47,6 +47,7 @@ namespace Tests {
 			Assert.Equal("Products(ProductName,UnitPrice,Discontinued,Picture)", Describe(northwind.ChildNodes[0]));
 			FieldListNode picture = northwind.ChildNodes[0].ChildNodes[3];
 			Assert.Equal(new object[] { "Products.Picture", TypeSpecifics.Image, "nwind" }, new object[] { picture.DataMember, picture.Specifics, picture.DataSource.Id.Value });
+			Assert.Equal(new DataSourceInformation { Id = new DataSourceId("nwind"), Specifics = TypeSpecifics.List }, Assert.Single(dataSources));
 
 			Assert.Same(northwind.ChildNodes[1].ChildNodes[0], Find(pickManager, northwind, "Categories.CategoryName"));
 			Assert.Null(Find(pickManager, northwind, "Categories.NoSuchField"));

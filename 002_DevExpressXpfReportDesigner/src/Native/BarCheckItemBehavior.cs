@@ -1,5 +1,6 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core.WPFCompatibility;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
@@ -22,22 +23,30 @@ namespace DevExpress.Xpf.ReportDesigner.Native
             obj.SetValue(SyncIsCheckedToggleCommandProperty, value);
         }
 
+        static readonly DependencyProperty SyncIsCheckedHandlerProperty =
+                DependencyProperty.RegisterAttached("SyncIsCheckedHandler", typeof(PropertyChangedEventHandler), typeof(BarCheckItemBehavior));
+
         /// <summary>
         /// Only a ToggleCommand&lt;object&gt; is handled; any other command, or null, attaches
-        /// nothing.
+        /// nothing. The handler attached to the previous command is detached.
         /// </summary>
         private static void OnSyncIsCheckedToggleCommandChanged(object sender, SLDependencyPropertyChangedEventArgs e)
         {
             var newToggleCommand = e.NewValue as ToggleCommand<object>;
             var barCheckItem = (BarCheckItem)sender;
-            if (newToggleCommand != null)
-                newToggleCommand.PropertyChanged += (s, eventArgs) => { 
+            var oldToggleCommand = e.OldValue as ToggleCommand<object>;
+            if (oldToggleCommand != null)
+                oldToggleCommand.PropertyChanged -= (PropertyChangedEventHandler)barCheckItem.GetValue(SyncIsCheckedHandlerProperty);
+            PropertyChangedEventHandler handler = (s, eventArgs) => { 
                     // Only IsToggled changes are copied into IsChecked; the sync runs one way,
                     // from command to item.
                     if (eventArgs.PropertyName == "IsToggled"){
                         barCheckItem.IsChecked = newToggleCommand.IsToggled;
                     }
                 };                
+            barCheckItem.SetValue(SyncIsCheckedHandlerProperty, handler);
+            if (newToggleCommand != null)
+                newToggleCommand.PropertyChanged += handler;
         }
 
         #endregion

@@ -43,6 +43,8 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 		void OnModelChanged(ReportDesignerViewModel oldModel, ReportDesignerViewModel newModel) {
 			Model = newModel;
 			designerScrollablePageView.Model = newModel;
+			if(oldModel != null)
+				oldModel.DesignServices.Resolve<IPageContentProvider>().PageContentChanged -= DesignerPreviewControl_PageContentChanged;
 			if(newModel != null) {
 				// Services are registered before subscribing, so handlers raised by the content
 				// provider can already resolve the rulers and visible-area provider.

@@ -52,9 +52,11 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 		}
 		void SafeLoadDataSources(Action callback = null) {
 			// Loads at most once until LoadDataSources resets the flag; without a session id
-			// nothing is requested and the callback is dropped.
+			// nothing is requested and the callback is dropped. The handler is attached once, even
+			// when an earlier request is still pending.
 			if(!dataSourcesIsLoaded && ReportSessionId != null) {
 				dataSourcesIsLoaded = true;
+				Client.GetDataSourcesForFieldListCompleted -= client_GetDataSourcesForFieldListCompleted;
 				Client.GetDataSourcesForFieldListCompleted += client_GetDataSourcesForFieldListCompleted;
 				Client.GetDataSourcesForFieldListAsync(ReportSessionId, callback);
 			}

@@ -119,12 +119,12 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
             // Drawing is deferred through the scheduler until the container is loaded, because the
             // layout transforms used by CalculateAvailableRect need a loaded element.
             onLoadedScheduler.Schedule(() => smartTagControl.Draw(target, CalculateAvailableRect(drawingContainer), drawingContainer, reportDesignerViewModel.Zoom), drawingContainer);
-            // An open popup is hidden and then rebound to the new target. Because IsOpened is read
-            // after the hide, the redraw below runs only if the popup implementation keeps that
-            // flag set.
+            // An open popup is hidden and then rebound to the new target. IsOpened is read before
+            // the hide, so a popup that was open is drawn again for the new target.
+            bool isEditorsPopupOpened = EditorsPopup.IsOpened;
             HideEditorsPopup();
             SetupEditorsPopup();
-            if(EditorsPopup.IsOpened) {
+            if(isEditorsPopupOpened) {
                 DrawEditorsPopup();
             }
         }

@@ -68,7 +68,7 @@ namespace DevExpress.XtraReports.ServiceModel.DataContracts {
             if(!(obj is DataSourceInformation))
                 return false;
             DataSourceInformation objInfo = (DataSourceInformation)obj;
-            return Id == objInfo.Id
+            return Equals(Id, objInfo.Id)
                    && Specifics == objInfo.Specifics;
         }
         public override int GetHashCode() {
@@ -127,6 +127,8 @@ namespace DevExpress.XtraReports.ServiceModel.DataContracts {
     [KnownType(typeof(RemoveHorizontalSpacingCommandAction))]
     [KnownType(typeof(RemoveVerticalSpacingCommandAction))]
     [KnownType(typeof(LayoutCenterHorizontallyCommandAction))]
+    [KnownType(typeof(AlignGridCommandAction))]
+    [KnownType(typeof(AlignSizeToGridCommandAction))]
     public abstract class ExecuteCommandAction : EditActionBase {
         /// <summary>
         /// Typed as object, so each value must itself be a type the serializer knows.
