@@ -1,68 +1,3 @@
-namespace DevExpress.Xpf.Printing.Native {
-	using System;
-	using System.IO;
-	using System.Windows;
-	using System.Windows.Markup;
-
-	public class XamlDocumentPaginator : PaginatorBase {
-		readonly string[] pages;
-		public XamlDocumentPaginator(string[] pages) {
-			DevExpress.Utils.Guard.ArgumentNotNull(pages, "pages");
-			this.pages = pages;
-		}
-		public override int PageCount { get { return pages.Length; } }
-		protected override FrameworkElement GetPageContent(int pageNumber) {
-			return XamlReaderHelper.Load(pages[pageNumber]);
-		}
-	}
-	public static class XamlReaderHelper {
-		public static FrameworkElement Load(Stream source) {
-			using(StreamReader reader = new StreamReader(source)) {
-				string xaml = reader.ReadToEnd();
-				return (FrameworkElement)XamlReader.Parse(xaml);
-			}			
-		}
-		public static FrameworkElement Load(string source) {
-			return (FrameworkElement)XamlReader.Parse(source);
-		}
-	}
-}
-namespace DevExpress.Xpf.Printing {
-	using System;
-
-    public class ParametersMergingErrorEventArgs : EventArgs {
-        public Exception Error { get; private set; }
-        public ParametersMergingErrorEventArgs(Exception error) {
-            Error = error;
-        }
-    }
-}
-namespace DevExpress.Xpf.Printing {
-	using System;
-	using System.Windows;
-	using System.Windows.Controls;
-	using DevExpress.Data;
-	using DevExpress.Xpf.Printing.Native;
-	using System.Windows.Controls.Primitives;
-	using DevExpress.Xpf.Bars;
-	using DevExpress.Xpf.Core;
-	using DevExpress.Utils;
-
-	public partial class DocumentPreviewWindow : OverlayWindow {
-		public DocumentPreview Preview { get { return preview; } }
-		public IDocumentPreviewModel Model { get{ return preview.Model; } set { preview.Model = value; } }
-		public DocumentPreviewWindow() {
-			this.InitializeComponent();
-			preview.barManager.ItemClick += new ItemClickEventHandler(barManager_ItemClick);
-		}
-		void barManager_ItemClick(object sender, ItemClickEventArgs e) {
-			if(e.Item.Name == "closePreview") {
-				e.Handled = true;
-				Hide();
-			}
-		}
-	}
-}
 namespace DevExpress.Xpf.Printing.Export
 {
 	using System;
@@ -82,27 +17,6 @@ namespace DevExpress.Xpf.Printing.Export
 	using System.Windows.Markup;
 	using DevExpress.Utils;
 
-	internal class DelegateModelProgressStrategy : IModelProgressStrategy {
-		Func<int> getProgressValue;
-		Func<int> getProgressMaximum;
-		Func<bool> getProgressVisibility;
-
-		public DelegateModelProgressStrategy(Func<int> getProgressValue, Func<int> getProgressMaximum, Func<bool> getProgressVisibility) {
-			Guard.ArgumentNotNull(getProgressValue, "getProgressValue");
-			Guard.ArgumentNotNull(getProgressMaximum, "getProgressMaximum");
-			Guard.ArgumentNotNull(getProgressVisibility, "getProgressVisibility");
-			this.getProgressValue = getProgressValue;
-			this.getProgressMaximum = getProgressMaximum;
-			this.getProgressVisibility = getProgressVisibility;
-		}
-
-		public int ProgressValue { get { return getProgressValue(); } set { throw new NotSupportedException(); } }
-		public int ProgressMaximum { get { return getProgressMaximum(); } }
-		public bool ProgressVisibility { get { return getProgressVisibility(); } set { throw new NotSupportedException(); } }
-		public bool CanSetProgressValue { get { return false; } }
-		public bool CanSetProgressVisibility { get { return false; } }
-
-	}
     internal class DocumentExportingServiceCompletedWithDocumentEventArgs : AsyncCompletedEventArgs
     {
         public byte[] ExportedDocument { get; private set; }

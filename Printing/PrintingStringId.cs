@@ -1,34 +1,5 @@
 namespace DevExpress.Xpf.Printing {
 	/// <summary>
-	/// Has no None member, so default(MouseButton) is Left, value 0.
-	/// </summary>
-	public enum MouseButton {
-		Left,
-		Middle,
-		Right,
-	}
-
-    /// <summary>
-    /// None comes first, so an unset value (0) means no action.
-    /// </summary>
-    public enum MouseInputAction { 
-        None,
-        LeftClick,
-        RightClick,
-        MiddleClick,
-        WheelClick
-    }
-
-	/// <summary>
-	/// None is 0, so an uninitialized direction means no scrolling.
-	/// </summary>
-	public enum MouseWheelScrollingDirection {
-		None,
-		Up,
-		Down,
-	}
-
-	/// <summary>
 	/// Members get implicit values counting from 0 in declaration order, and regions do not affect
 	/// the numbering. Inserting or removing a member renumbers every later one, so any code that
 	/// stores or compares the numeric values would shift with it.
@@ -233,14 +204,5 @@ namespace DevExpress.Xpf.Printing {
         ClosePreview,
         Exception_NoPrinterFound,
         PreviewCaption,
-    }
-
-    /// <summary>
-    /// PageWidth is 0 and therefore the default fit mode.
-    /// </summary>
-    public enum ZoomFitMode {
-        PageWidth,
-        PageHeight,
-        WholePage,
     }
 }

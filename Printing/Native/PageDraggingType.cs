@@ -1,0 +1,7 @@
+namespace DevExpress.Xpf.Printing.Native {
+    public enum PageDraggingType {
+        DragViaScrollViewer,
+        DragViaTransform,
+        ByCursor
+    }
+}
