@@ -57,7 +57,7 @@ namespace DevExpress.Xpf.Printing {
 		public virtual void UpdatePagePosition() {
 			InvalidateArrange();
 		}
-		protected virtual void OnModelChanged(SLDependencyPropertyChangedEventArgs e) {
+		protected virtual void OnModelChanged(DependencyPropertyChangedEventArgs e) {
 			if(e.OldValue != null)
 				((IPreviewModel)e.OldValue).PropertyChanged -= OnModelPropertyChanged;
 			pageOffset = new Vector();

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using DevExpress.Xpf.Core.WPFCompatibility;
 
 namespace DevExpress.Xpf.ReportDesigner {
     public partial class FieldListControl : UserControl {
@@ -17,7 +16,7 @@ namespace DevExpress.Xpf.ReportDesigner {
         /// Attached to each node's visual element so the mouse handlers can find the field node
         /// from the sender.
         /// </summary>
-        public static readonly DependencyProperty FieldListNodeProperty = DependencyPropertyManager.RegisterAttached("FieldListNode", typeof(FieldListNode), typeof(FieldListControl), new SLPropertyMetadata(null));
+        public static readonly DependencyProperty FieldListNodeProperty = DependencyProperty.RegisterAttached("FieldListNode", typeof(FieldListNode), typeof(FieldListControl), new PropertyMetadata(null));
         public static FieldListNode GetFieldListNode(DependencyObject obj) {
             return (FieldListNode)obj.GetValue(FieldListNodeProperty);
         }
@@ -28,16 +27,16 @@ namespace DevExpress.Xpf.ReportDesigner {
         /// Only switching this to true has an effect; setting it back to false leaves any existing
         /// binding in place.
         /// </summary>
-        public static readonly DependencyProperty ExpandRootNodesProperty = DependencyPropertyManager.Register("ExpandRootNodes",
-            typeof(bool), typeof(FieldListControl), new SLPropertyMetadata(false, OnExpandRootNodesChanged));
+        public static readonly DependencyProperty ExpandRootNodesProperty = DependencyProperty.Register("ExpandRootNodes",
+            typeof(bool), typeof(FieldListControl), new PropertyMetadata(false, OnExpandRootNodesChanged));
 
         public bool ExpandRootNodes {
             get { return (bool)GetValue(ExpandRootNodesProperty); }
             set { SetValue(ExpandRootNodesProperty, value); }
         }
         
-        public static readonly DependencyProperty ViewModelProperty = DependencyPropertyManager.Register("ViewModel",
-            typeof(FieldListControlViewModel), typeof(FieldListControl), new SLPropertyMetadata(null));
+        public static readonly DependencyProperty ViewModelProperty = DependencyProperty.Register("ViewModel",
+            typeof(FieldListControlViewModel), typeof(FieldListControl), new PropertyMetadata(null));
 
         public FieldListControlViewModel ViewModel {
             get { return (FieldListControlViewModel)GetValue(ViewModelProperty); }
@@ -119,7 +118,7 @@ namespace DevExpress.Xpf.ReportDesigner {
         /// Binds the tree view's root expansion to CanExpandRootNodes on the current data context,
         /// only when the new value is true.
         /// </summary>
-        static void OnExpandRootNodesChanged(DependencyObject d, SLDependencyPropertyChangedEventArgs e) {
+        static void OnExpandRootNodesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             FieldListControl control = (FieldListControl)d;
             if ((bool)e.NewValue) {
                 BindingOperations.SetBinding(control.treeView, DevExpress.Xpf.Printing.Native.TreeViewBehavior.ExpandRootNodeProperty, new Binding("CanExpandRootNodes"));

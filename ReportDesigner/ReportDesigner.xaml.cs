@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DevExpress.Xpf.Core.WPFCompatibility;
 using DevExpress.Xpf.Printing;
 
 namespace DevExpress.Xpf.ReportDesigner {
@@ -11,12 +10,12 @@ namespace DevExpress.Xpf.ReportDesigner {
     /// report opens once the control has loaded. Model is the designer's view model.
     /// </summary>
     public partial class ReportDesigner : UserControl {
-        public static readonly DependencyProperty ServiceUriProperty = DependencyPropertyManager.Register("ServiceUri",
-            typeof(string), typeof(ReportDesigner), new SLPropertyMetadata(null, OnNameChanged));
-        public static readonly DependencyProperty ReportNameProperty = DependencyPropertyManager.Register("ReportName",
-            typeof(string), typeof(ReportDesigner), new SLPropertyMetadata(null, OnNameChanged));
+        public static readonly DependencyProperty ServiceUriProperty = DependencyProperty.Register("ServiceUri",
+            typeof(string), typeof(ReportDesigner), new PropertyMetadata(null, OnNameChanged));
+        public static readonly DependencyProperty ReportNameProperty = DependencyProperty.Register("ReportName",
+            typeof(string), typeof(ReportDesigner), new PropertyMetadata(null, OnNameChanged));
 
-        static void OnNameChanged(DependencyObject d, SLDependencyPropertyChangedEventArgs e) {
+        static void OnNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             ((ReportDesigner)d).StartDesignIfReady();
         }
 

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Core.WPFCompatibility;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
@@ -11,7 +10,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native
 
         #region SyncIsCheckedToggleCommand
         public static readonly DependencyProperty SyncIsCheckedToggleCommandProperty =
-                DependencyPropertyManager.RegisterAttached("SyncIsCheckedToggleCommand", typeof(ICommand), typeof(BarCheckItemBehavior), new SLPropertyMetadata(OnSyncIsCheckedToggleCommandChanged));
+                DependencyProperty.RegisterAttached("SyncIsCheckedToggleCommand", typeof(ICommand), typeof(BarCheckItemBehavior), new PropertyMetadata(OnSyncIsCheckedToggleCommandChanged));
 
         public static ICommand GetSyncIsCheckedToggleCommand(DependencyObject obj)
         {
@@ -30,7 +29,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native
         /// Only a ToggleCommand&lt;object&gt; is handled; any other command, or null, attaches
         /// nothing. The handler attached to the previous command is detached.
         /// </summary>
-        private static void OnSyncIsCheckedToggleCommandChanged(object sender, SLDependencyPropertyChangedEventArgs e)
+        private static void OnSyncIsCheckedToggleCommandChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             var newToggleCommand = e.NewValue as ToggleCommand<object>;
             var barCheckItem = (BarCheckItem)sender;

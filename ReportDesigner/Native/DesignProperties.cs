@@ -1,5 +1,4 @@
 using System.Windows;
-using DevExpress.Xpf.Core.WPFCompatibility;
 using DevExpress.XtraPrinting;
 
 namespace DevExpress.Xpf.ReportDesigner.Native {
@@ -39,7 +38,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 		public static readonly DependencyProperty IsMetricProperty = RegisterAttached<bool>("IsMetric", false);
 
 		static DependencyProperty RegisterAttached<T>(string name, T defaultValue) {
-			return DependencyPropertyManager.RegisterAttached(name, typeof(T), typeof(DesignProperties), new SLPropertyMetadata(defaultValue));
+			return DependencyProperty.RegisterAttached(name, typeof(T), typeof(DesignProperties), new PropertyMetadata(defaultValue));
 		}
 
 		public static string GetName(DependencyObject obj) { return (string)obj.GetValue(NameProperty); }

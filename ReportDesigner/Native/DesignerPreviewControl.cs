@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.Utils;
 using DevExpress.Utils.IoC;
-using DevExpress.Xpf.Core.WPFCompatibility;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.Native;
 using DevExpress.Xpf.ReportDesigner.Native.Services;
@@ -15,9 +14,9 @@ using DevExpress.Xpf.ReportDesigner.Services.Native;
 namespace DevExpress.Xpf.ReportDesigner.Native {
 	public partial class DesignerPreviewControl : UserControl {
 		public static readonly DependencyProperty ModelProperty =
-			DependencyPropertyManager.Register("Model", typeof(ReportDesignerViewModel), typeof(DesignerPreviewControl), new SLPropertyMetadata(null, ModelChangedCallback));
+			DependencyProperty.Register("Model", typeof(ReportDesignerViewModel), typeof(DesignerPreviewControl), new PropertyMetadata(null, ModelChangedCallback));
 
-		static void ModelChangedCallback(DependencyObject d, SLDependencyPropertyChangedEventArgs e) {
+		static void ModelChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e) {
 			((DesignerPreviewControl)d).OnModelChanged((ReportDesignerViewModel)e.OldValue, (ReportDesignerViewModel)e.NewValue);
 		}
 

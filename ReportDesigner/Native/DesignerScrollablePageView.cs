@@ -9,7 +9,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using DevExpress.Printing.Utils;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.WPFCompatibility;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.Native;
 using DevExpress.Xpf.ReportDesigner.Services;
@@ -37,11 +36,11 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 		static Predicate<FrameworkElement> isPageBorderControl = (element) => element is PageBorderControl;
 
 		static DesignerScrollablePageView() {
-			PageLocationPropertyKey = DependencyPropertyManager.RegisterReadOnly("PageLocation", typeof(Point), typeof(DesignerScrollablePageView), new FrameworkPropertyMetadata(default(Point), PageLocationChangedCallback));
+			PageLocationPropertyKey = DependencyProperty.RegisterReadOnly("PageLocation", typeof(Point), typeof(DesignerScrollablePageView), new FrameworkPropertyMetadata(default(Point), PageLocationChangedCallback));
 			PageLocationProperty = PageLocationPropertyKey.DependencyProperty;
-			PageVisualSizePropertyKey = DependencyPropertyManager.RegisterReadOnly("PageVisualSize", typeof(Size), typeof(DesignerScrollablePageView), new FrameworkPropertyMetadata(default(Size), PageVisualSizeChangedCallback));
+			PageVisualSizePropertyKey = DependencyProperty.RegisterReadOnly("PageVisualSize", typeof(Size), typeof(DesignerScrollablePageView), new FrameworkPropertyMetadata(default(Size), PageVisualSizeChangedCallback));
 			PageVisualSizeProperty = PageVisualSizePropertyKey.DependencyProperty;
-			PageBorderVisibleSidesPropertyKey = DependencyPropertyManager.RegisterReadOnly("PageBorderVisibleSides", typeof(PageSide), typeof(DesignerScrollablePageView), new SLPropertyMetadata(PageSide.All));
+			PageBorderVisibleSidesPropertyKey = DependencyProperty.RegisterReadOnly("PageBorderVisibleSides", typeof(PageSide), typeof(DesignerScrollablePageView), new PropertyMetadata(PageSide.All));
 			PageBorderVisibleSidesProperty = PageBorderVisibleSidesPropertyKey.DependencyProperty;
 		}
 		public DesignerScrollablePageView() {
@@ -54,12 +53,12 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 				pageBorderControl.IsPageShadowVisible = false;
 			}, this);
 		}
-		static void PageVisualSizeChangedCallback(DependencyObject sender, SLDependencyPropertyChangedEventArgs e) {
+		static void PageVisualSizeChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs e) {
 			var designerScrollablePageView = (DesignerScrollablePageView)sender;
 			if(designerScrollablePageView.PageVisualSizeChanged != null)
 				designerScrollablePageView.PageVisualSizeChanged(sender, new PageVisualSizeChangedEventArgs((Size)e.NewValue));
 		}
-		static void PageLocationChangedCallback(DependencyObject sender, SLDependencyPropertyChangedEventArgs e) {
+		static void PageLocationChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs e) {
 			var designerScrollablePageView = (DesignerScrollablePageView)sender;
 			if(designerScrollablePageView.PageLocationChanged != null)
 				designerScrollablePageView.PageLocationChanged(sender, new PageLocationChangedEventArgs((Point)e.NewValue));
@@ -89,7 +88,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 			if(scrollInfo.PageWithMarginPosition.X < 0 || scrollInfo.PageWithMarginPosition.Y < 0)
 				this.LayoutUpdated += ScrollablePageView_LayoutUpdated;
 		}
-		protected override void OnModelChanged(SLDependencyPropertyChangedEventArgs e) {
+		protected override void OnModelChanged(DependencyPropertyChangedEventArgs e) {
 			// Kept before the base call, because a new scrollInfo is created below and must
 			// inherit the same owner.
 			var scrollOwner = scrollInfo.ScrollOwner;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using DevExpress.Xpf.Core.WPFCompatibility;
 
 namespace DevExpress.Xpf.ReportDesigner.Native {
 	public class ScaleControlBase : UserControl {
@@ -9,13 +8,13 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 			set { SetValue(ViewInfoProperty, value); }
 		}
 		public static readonly DependencyProperty ViewInfoProperty =
-			DependencyPropertyManager.Register("ViewInfo", typeof(ScaleViewInfo), typeof(ScaleControlBase), 
-			new SLPropertyMetadata(null, OnViewInfoChanged));
+			DependencyProperty.Register("ViewInfo", typeof(ScaleViewInfo), typeof(ScaleControlBase), 
+			new PropertyMetadata(null, OnViewInfoChanged));
 		/// <summary>
 		/// Each new ScaleViewInfo becomes the DataContext, so the derived scale templates bind to
 		/// its Source ticks without a path prefix.
 		/// </summary>
-		static void OnViewInfoChanged(DependencyObject sender, SLDependencyPropertyChangedEventArgs e) {
+		static void OnViewInfoChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e) {
 			ScaleControlBase ctrl = (ScaleControlBase)sender;
 				ctrl.DataContext = e.NewValue;
 		}

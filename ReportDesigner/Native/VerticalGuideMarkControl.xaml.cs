@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using DevExpress.Xpf.Core.WPFCompatibility;
 
 namespace DevExpress.Xpf.ReportDesigner.Native {
 	public partial class VerticalGuideMarkControl : UserControl {
@@ -10,13 +9,13 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 			set { SetValue(ViewInfoProperty, value); }
 		}
 		public static readonly DependencyProperty ViewInfoProperty =
-			DependencyPropertyManager.Register("ViewInfo", typeof(GuideMarkViewInfo), typeof(VerticalGuideMarkControl), 
-			new SLPropertyMetadata(null, OnViewInfoChanged));
+			DependencyProperty.Register("ViewInfo", typeof(GuideMarkViewInfo), typeof(VerticalGuideMarkControl), 
+			new PropertyMetadata(null, OnViewInfoChanged));
 		/// <summary>
 		/// Pushing the new value into DataContext lets the XAML bindings resolve against the
 		/// GuideMarkViewInfo directly; a null value clears the DataContext as well.
 		/// </summary>
-		static void OnViewInfoChanged(DependencyObject sender, SLDependencyPropertyChangedEventArgs e) {
+		static void OnViewInfoChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e) {
 			VerticalGuideMarkControl ctrl = (VerticalGuideMarkControl)sender;
 			ctrl.DataContext = e.NewValue;
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using DevExpress.Utils;
-using DevExpress.Xpf.Core.WPFCompatibility;
 
 namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 	/// <summary>
@@ -10,7 +9,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 	/// </summary>
 	public class PageContentProvider : IPageContentProvider {
 		public static readonly DependencyProperty IsDecoratedProperty =
-			DependencyPropertyManager.RegisterAttached("IsDecorated", typeof(bool), typeof(PageContentProvider), new SLPropertyMetadata(false));
+			DependencyProperty.RegisterAttached("IsDecorated", typeof(bool), typeof(PageContentProvider), new PropertyMetadata(false));
 		public static bool GetIsDecorated(FrameworkElement element) {
 			return (bool)element.GetValue(IsDecoratedProperty);
 		}
