@@ -48,7 +48,7 @@ namespace DevExpress.Xpf.Printing.Export
         int bufferSize;
         byte[] buffer;
         MemoryStream prnxStream;
-        UploadingResourceId uploadingRersourceId;
+        UploadingResourceId uploadingResourceId;
 
         bool isAborted;
         
@@ -72,8 +72,8 @@ namespace DevExpress.Xpf.Printing.Export
             Client.StartUploadCompleted += new EventHandler<ScalarOperationCompletedEventArgs<UploadingResourceId>>(Client_StartUploadCompleted);
             Client.UploadResourceChunkCompleted += Client_UploadResourceChunkCompleted;
             Client.AssembleDocumentCompleted += new EventHandler<ScalarOperationCompletedEventArgs<DocumentId>>(Client_AssembleDocumentCompleted);
-            Client.StartExportCompleted += new EventHandler<ScalarOperationCompletedEventArgs<ExportId>>(ClientStartExportCompleted);
-            Client.GetExportStatusCompleted += ClientGetExportStatus;
+            Client.StartExportCompleted += new EventHandler<ScalarOperationCompletedEventArgs<ExportId>>(Client_StartExportCompleted);
+            Client.GetExportStatusCompleted += Client_GetExportStatusCompleted;
         }
         void InitializeBuffer() {
             ClientBase<IExportServiceClient> exportServiceClient = Client as ClientBase<IExportServiceClient>;
@@ -116,8 +116,8 @@ namespace DevExpress.Xpf.Printing.Export
             Client.StartUploadCompleted -= new EventHandler<ScalarOperationCompletedEventArgs<UploadingResourceId>>(Client_StartUploadCompleted);
             Client.UploadResourceChunkCompleted -= Client_UploadResourceChunkCompleted;
             Client.AssembleDocumentCompleted -= new EventHandler<ScalarOperationCompletedEventArgs<DocumentId>>(Client_AssembleDocumentCompleted);
-            Client.StartExportCompleted -= new EventHandler<ScalarOperationCompletedEventArgs<ExportId>>(ClientStartExportCompleted);
-            Client.GetExportStatusCompleted -= ClientGetExportStatus;
+            Client.StartExportCompleted -= new EventHandler<ScalarOperationCompletedEventArgs<ExportId>>(Client_StartExportCompleted);
+            Client.GetExportStatusCompleted -= Client_GetExportStatusCompleted;
         }
         void RaiseCompletedInternal(Exception error, bool cancelled) {
             UnsubscribeClientEvents();
@@ -141,7 +141,7 @@ namespace DevExpress.Xpf.Printing.Export
         void Client_StartUploadCompleted(object sender, ScalarOperationCompletedEventArgs<UploadingResourceId> e) {
             if (!RaiseCompleteIfNecessary(e.Error, e.Cancelled))
                 return;
-            uploadingRersourceId = e.Result;
+            uploadingResourceId = e.Result;
             UploadChunk();
         }
         void Client_UploadResourceChunkCompleted(object sender, AsyncCompletedEventArgs e) {
@@ -150,17 +150,17 @@ namespace DevExpress.Xpf.Printing.Export
             UploadChunk();
         }
         void UploadChunk() {
-            int readedBytes = prnxStream.Read(buffer, 0, bufferSize);
+            int bytesRead = prnxStream.Read(buffer, 0, bufferSize);
             byte[] chunk = buffer;
-            if (readedBytes > 0) {
-                if (readedBytes < bufferSize) {
-                    chunk = new byte[readedBytes];
-                    Array.Copy(buffer, chunk, readedBytes);
+            if (bytesRead > 0) {
+                if (bytesRead < bufferSize) {
+                    chunk = new byte[bytesRead];
+                    Array.Copy(buffer, chunk, bytesRead);
                 }
-                Client.UploadResourceChunkAsync(uploadingRersourceId, chunk, instanceId);
+                Client.UploadResourceChunkAsync(uploadingResourceId, chunk, instanceId);
             } else {
                 DisposePrnx();
-                Client.AssembleDocumentAsync(uploadingRersourceId, instanceId);
+                Client.AssembleDocumentAsync(uploadingResourceId, instanceId);
             }
         }
         void DisposePrnx() {
@@ -173,14 +173,14 @@ namespace DevExpress.Xpf.Printing.Export
             documentId = e.Result;
             RaiseStarted();
         }
-        void ClientStartExportCompleted(object sender, ScalarOperationCompletedEventArgs<ExportId> e) {
+        void Client_StartExportCompleted(object sender, ScalarOperationCompletedEventArgs<ExportId> e) {
             if (!RaiseCompleteIfNecessary(e.Error, e.Cancelled))
                 return;
             ExportId = e.Result;
             Status = ExportServiceOperationWorkStatus.Exporting;
             QueryExportStatus();
         }
-        void ClientGetExportStatus(object sender, ScalarOperationCompletedEventArgs<ExportStatus> e) {
+        void Client_GetExportStatusCompleted(object sender, ScalarOperationCompletedEventArgs<ExportStatus> e) {
             if (isAborted)
                 return;
             if (!RaiseCompleteIfNecessary(e.Error, e.Cancelled))
@@ -331,19 +331,19 @@ namespace DevExpress.Xpf.Printing.Export
             IExportServiceClient client, TimeSpan statusUpdateInterval)
             : base(document, client, statusUpdateInterval)
         {
-            Client.GetExportedDocumentCompleted += ClientGetExportedDocument;
+            Client.GetExportedDocumentCompleted += Client_GetExportedDocumentCompleted;
         }
 
         protected override void UnsubscribeClientEvents() {
             base.UnsubscribeClientEvents();
-            Client.GetExportedDocumentCompleted -= ClientGetExportedDocument;
+            Client.GetExportedDocumentCompleted -= Client_GetExportedDocumentCompleted;
         }
 
         protected override void OnExportStatusComplete() {
             Client.GetExportedDocumentAsync(ExportId, instanceId);
             Status = ExportServiceOperationWorkStatus.Downloading;
         }
-        void ClientGetExportedDocument(object sender, ScalarOperationCompletedEventArgs<byte[]> e) {
+        void Client_GetExportedDocumentCompleted(object sender, ScalarOperationCompletedEventArgs<byte[]> e) {
             if (!RaiseCompleteIfNecessary(e.Error, e.Cancelled))
                 return;
             Status = ExportServiceOperationWorkStatus.Uploaded;

@@ -14,7 +14,7 @@ namespace DevExpress.Xpf.Printing.Native {
 		/// </summary>
 		public static bool TryGetMaxBufferSize(this System.ServiceModel.Channels.Binding binding, out int maxBufferSize) {
 			return TryGetMaxBufferSizeFromBasicHttpBinding(binding, out maxBufferSize) ||
-				TryGetMaxBufferSizeFromCustomBindingElement(binding, out maxBufferSize) ||
+				TryGetMaxBufferSizeFromCustomBinding(binding, out maxBufferSize) ||
 				TryGetMaxBufferSizeByReflection(binding, out maxBufferSize);
 		}
 		static bool TryGetMaxBufferSizeFromBasicHttpBinding(System.ServiceModel.Channels.Binding binding, out int maxBufferSize) {
@@ -23,17 +23,17 @@ namespace DevExpress.Xpf.Printing.Native {
 			maxBufferSize = gotValue ? basicHttpBinding.MaxBufferSize : 0;
 			return gotValue;
 		}
-		static bool TryGetMaxBufferSizeFromCustomBindingElement(System.ServiceModel.Channels.Binding binding, out int maxBufferSize) {
+		static bool TryGetMaxBufferSizeFromCustomBinding(System.ServiceModel.Channels.Binding binding, out int maxBufferSize) {
 			maxBufferSize = 0;
 			System.ServiceModel.Channels.CustomBinding customBinding = binding as System.ServiceModel.Channels.CustomBinding;
 			if (customBinding == null)
 				return false;
-			return TryGetMaxBufferSizeFromBindingExtension(customBinding, out maxBufferSize);
+			return TryGetMaxBufferSizeFromBindingElements(customBinding, out maxBufferSize);
 		}
 		static bool TryGetMaxBufferSizeByReflection(System.ServiceModel.Channels.Binding binding, out int bufferSize) {
 			return TryGetPropertyValue(binding, MaxBufferSizePropertyName, out bufferSize);
 		}
-		static bool TryGetMaxBufferSizeFromBindingExtension(System.ServiceModel.Channels.CustomBinding customBinding, out int maxBufferSize) {
+		static bool TryGetMaxBufferSizeFromBindingElements(System.ServiceModel.Channels.CustomBinding customBinding, out int maxBufferSize) {
 			// Only the first HTTP transport element counts; later elements are not inspected once
 			// one is found.
 			foreach (System.ServiceModel.Channels.BindingElement bindingElement in customBinding.Elements) {

@@ -9,8 +9,7 @@ namespace DevExpress.Xpf.Printing.ServiceModel {
 	using DevExpress.Xpf.Printing.ServiceModel.DataContracts;
 	/// <summary>
 	/// Wraps an asynchronous report service channel, pairing each Begin call with a Completed event
-	/// that is raised when the matching End call finishes. Events fire on whatever thread the
-	/// channel uses to run its callback.
+	/// that is raised when the matching End call finishes, in the context the client was made in.
 	/// </summary>
 	public class ReportServiceClient : ExportServiceClient, IReportServiceClient {
 		/// <summary>
