@@ -165,7 +165,6 @@ using DevExpress.XtraPrinting.Drawing;
             if(TextEditService.IsEditing)
                 return getPropertyInEditingMode();
             var controlsInfo = new List<NameDetailPathPair>(SelectionService.GetSelectedControls());
-            var controls = controlsInfo;
             var finder = DesignServices.Resolve<IFindControlService>();
             // A single selected band stands for all the controls inside it. The list is swapped
             // for the band's inner controls, so a band with no inner controls gives defaultValue.
@@ -174,14 +173,13 @@ using DevExpress.XtraPrinting.Drawing;
                 if(control != null) {
                     var brickOwnerType = control.GetBrickOwnerType();
                     if(brickOwnerType == BrickOwnerType.Band && brickOwnerType.HasValue) {
-                        controls.Clear();
-                        var band = control;
-                        controls.AddRange(finder.FindAllBandInnerControlInfo(band));
+                        controlsInfo.Clear();
+                        controlsInfo.AddRange(finder.FindAllBandInnerControlInfo(control));
                     }
                 }
             }
 
-            foreach(var controlInfo in controls) {
+            foreach(var controlInfo in controlsInfo) {
                 var selectedControl = finder.Find(controlInfo.Name, controlInfo.DetailPath);
                 if(selectedControl == null)
                     continue;
@@ -204,7 +202,6 @@ using DevExpress.XtraPrinting.Drawing;
             }
 
             var controlsInfo = new List<NameDetailPathPair>(SelectionService.GetSelectedControls());
-            var controls = controlsInfo;
             var finder = DesignServices.Resolve<IFindControlService>();
             // Same band expansion as in GetPropertyCore, so setting a value on a band formats its
             // inner controls.
@@ -213,14 +210,13 @@ using DevExpress.XtraPrinting.Drawing;
                 if (control != null) {
                     var brickOwnerType = control.GetBrickOwnerType();
                     if (brickOwnerType == BrickOwnerType.Band && brickOwnerType.HasValue) {
-                        controls.Clear();
-                        var band = control;
-                        controls.AddRange(finder.FindAllBandInnerControlInfo(band));
+                        controlsInfo.Clear();
+                        controlsInfo.AddRange(finder.FindAllBandInnerControlInfo(control));
                     }
                 }
             }
 
-            foreach (var controlInfo in controls) {
+            foreach (var controlInfo in controlsInfo) {
                 var selectedControl = finder.Find(controlInfo.Name, controlInfo.DetailPath);
                 if (selectedControl == null)
                     continue;
@@ -274,8 +270,8 @@ using DevExpress.XtraPrinting.Drawing;
             if(controls.Length != 0) {
                 var mainControl = controls.First();
                 var controlEditorLocation = mainControl.TranslatePoint(new Point(), PageContent);
-                var resizedControl = e.NewBounds.Keys.First();
-                var location = e.NewBounds[resizedControl].Location;
+                var movedControl = e.NewBounds.Keys.First();
+                var location = e.NewBounds[movedControl].Location;
                 locationChange = new Point() { X = location.X - controlEditorLocation.X, Y = location.Y - controlEditorLocation.Y };
             }
             RaisePropertyChanged(() => StatusInfoDisplayText);
@@ -408,14 +404,12 @@ using DevExpress.XtraPrinting.Drawing;
             RaisePropertyChanged(() => PageContent);
             RaisePropertyChanged(()=>PageViewWidth);
             RaisePropertyChanged(()=>PageViewHeight);
-            var find = DesignServices.Resolve<IFindControlService>();
             // Cached hit areas belong to the old content and must be rebuilt for the new elements.
-            find.InvalidateHotAreas();
+            DesignServices.Resolve<IFindControlService>().InvalidateHotAreas();
             // Listeners are notified only once the new content is loaded, because they read its
             // layout.
             new OnLoadedScheduler().Schedule(() => {
-                var contentProvider = DesignServices.Resolve<IPageContentProvider>();
-                contentProvider.RaisePageContentChanged();
+                DesignServices.Resolve<IPageContentProvider>().RaisePageContentChanged();
             }, pageContent);
         }
 
@@ -590,7 +584,7 @@ using DevExpress.XtraPrinting.Drawing;
         readonly IWatermarkService watermarkService;
         void watermarkService_EditCompleted(object sender, WatermarkServiceEventArgs e) {
             // Only an assigned watermark is kept and committed. A cancelled edit changes nothing.
-            if(e.IsWatermarkAssigned == true) {
+            if(e.IsWatermarkAssigned) {
                 watermark = e.Watermark;
                 var service = DesignServices.Resolve<IChangeService>();
                 service.AssignWatermark(watermark);

@@ -42,8 +42,8 @@ namespace DevExpress.Xpf.ReportDesigner.Native
             var newOffset = newThickness / hatchStep;
             GradientStop opaqueStopEnd = stops[1];
             opaqueStopEnd.Offset = newOffset;
-            GradientStop transparentStopEnd = stops[2];
-            transparentStopEnd.Offset = newOffset;
+            GradientStop transparentStopStart = stops[2];
+            transparentStopStart.Offset = newOffset;
         }
     }
 }

@@ -130,8 +130,8 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 		Size GetPageVisualSize(Control pageBorderControl) {
 			// Clipped visual bounds give the visible part; actual bounds tell which border edges
 			// lie inside the view.
-			Rect pageBorderVisualSize = ((FrameworkElement)pageBorderControl).GetVisualBounds(this, true);
-			Rect pageBorderActualSize = ((FrameworkElement)pageBorderControl).GetBounds(this);
+			Rect pageBorderVisualSize = pageBorderControl.GetVisualBounds(this, true);
+			Rect pageBorderActualSize = pageBorderControl.GetBounds(this);
 			Rect scrollablePageViewSize = this.GetBounds();
 			PageSide visibleSides = PageSide.None;
 			double pageWidth = pageBorderVisualSize.Width;

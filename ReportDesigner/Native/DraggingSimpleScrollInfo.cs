@@ -10,7 +10,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native {
 	/// Scroll info whose extent includes the space the page was dragged away from the origin.
 	/// </summary>
 	class DraggingSimpleScrollInfo : SimpleScrollInfo {
-		Point pageWithMarginPosition = new Point(default(int), default(int));
+		Point pageWithMarginPosition;
 		public DraggingSimpleScrollInfo(FrameworkElement scrollablePageView, IPreviewModel model, Thickness pageMargin)
 			: base(scrollablePageView, model, pageMargin) {
 		}

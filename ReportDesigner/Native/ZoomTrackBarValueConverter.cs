@@ -35,7 +35,7 @@ namespace DevExpress.Xpf.ReportDesigner.Native
                     Math.Round(Minimum + (trackBarValue - Minimum) / (centerValue - Minimum) * (MiddleValue - Minimum)) :
                     Math.Round(MiddleValue + (trackBarValue - centerValue) / (Maximum - centerValue) * (Maximum - MiddleValue));
                 // The result snaps to a multiple of 10. With the same numbers, ConvertBack(245)
-                // gives 100 and ConvertBack(300) gives 140.
+                // gives 100 and ConvertBack(300) gives 190.
                 return Math.Round(result / 10) * 10;
 
         }

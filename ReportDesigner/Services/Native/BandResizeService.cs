@@ -78,7 +78,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 		}
 		public void EndResizing(BandResizer bandResizer, Side side) {
 			this.CapturePaintService.Erase(BAND_RESIZE_SERVICE_CAPTURE_ID);
-			OnResizedCompleted(bandResizer, heightChange);
+			OnResizeCompleted(bandResizer, heightChange);
 			// A zero change commits nothing, so a simple click records no change.
 			if(heightChange != 0d)
 				AcceptChanges(bandResizer.BandInfo.Name, side);
@@ -102,7 +102,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 			changeService.Resize(bandName, 0d, 0d, 0d, side == Side.Bottom ? heightChange : -heightChange);
 			changeService.CommitChanges();
 		}
-		void OnResizedCompleted(BandResizer bandResizer, double change) {
+		void OnResizeCompleted(BandResizer bandResizer, double change) {
 			if(ResizeCompleted != null)
 				ResizeCompleted(bandResizer, new ValueChangedEventArgs<double>(double.NaN, change));
 		}

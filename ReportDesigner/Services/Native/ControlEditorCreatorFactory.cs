@@ -54,11 +54,9 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
         /// </summary>
         public System.Collections.Generic.IList<IReportControlEditorCreator> Create(FrameworkElement control) {
             List<IReportControlEditorCreator> editors = new List<IReportControlEditorCreator>();
-            IReportControlEditorCreator editor;
             foreach(FactoryItem item in creators) {
                 if(item.Check(control)) {
-                    editor = item.Create();
-                    editors.Add(editor);
+                    editors.Add(item.Create());
                 }
             }
             return editors;

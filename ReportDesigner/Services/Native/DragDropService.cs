@@ -123,11 +123,11 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 			// container behind it rather than on the control itself.
 			HotArea hotArea = findControlService.HitTest(e.GetPosition(pageContentProvider.PageContent),
 				delegate(HotArea h) { return DesignProperties.GetBrickOwnerType(h.Element).IsContainer(); });
-			string containerLocationString = hotArea.Element.GetDesignName();
+			string containerName = hotArea.Element.GetDesignName();
 			// The drop point is measured relative to the container element, not the page, so the
 			// new control is placed in the container's own coordinates.
 			Point pos = e.GetPosition(hotArea.Element);
-			changeService.DropField(containerLocationString, pos.X, pos.Y,
+			changeService.DropField(containerName, pos.X, pos.Y,
 				CreateFieldInfo(node),
 				node.ChildNodes.Where(x => x.Specifics.CanBindTo())
 					   .Select(x => CreateFieldInfo(x)).ToArray());

@@ -23,7 +23,7 @@ namespace DevExpress.Xpf.ReportDesigner.Services.Native {
 		public void DrawGuideMark(NameDetailPathPair bandInfo, double guideMarkPosition) {
 			GuideMark guideMark = TryGetGuideMark(bandInfo);
 			if(guideMark == null) {
-				guideMark = new GuideMark();;
+				guideMark = new GuideMark();
 				viewInfo.Source.Add(guideMark);
 				guideMarks[bandInfo] = guideMark;
 			}

@@ -362,10 +362,10 @@ namespace DevExpress.XtraReports.ServiceModel.DataContracts {
         /// sessions.
         /// </summary>
         public override bool Equals(object obj) {
-            ReportSessionId tmpObj = obj as ReportSessionId;
-            if(tmpObj == null)
+            ReportSessionId other = obj as ReportSessionId;
+            if(other == null)
                 return false;
-            return string.Equals(Value, tmpObj.Value);
+            return string.Equals(Value, other.Value);
         }
         public override int GetHashCode() {
             if(Value == null) {
