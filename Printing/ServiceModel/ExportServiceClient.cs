@@ -22,7 +22,7 @@ namespace DevExpress.Xpf.Printing.ServiceModel {
 		/// The base stores the channel as IChannel; this cast back is valid because the only
 		/// constructor accepts an IAsyncExportService.
 		/// </summary>
-		protected IAsyncExportService Channel {
+		protected new IAsyncExportService Channel {
 			get { return (IAsyncExportService)base.Channel; }
 		}
 		public ExportServiceClient(IAsyncExportService channel)

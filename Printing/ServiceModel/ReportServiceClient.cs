@@ -36,7 +36,7 @@ namespace DevExpress.Xpf.Printing.ServiceModel {
 		/// The base class stores the channel untyped; this cast assumes it was built from the
 		/// IAsyncReportService passed to the constructor.
 		/// </summary>
-		protected IAsyncReportService Channel { get { return (IAsyncReportService)base.Channel; } }
+		protected new IAsyncReportService Channel { get { return (IAsyncReportService)base.Channel; } }
 		public ReportServiceClient(IAsyncReportService channel) : base(channel) {
 		}
 		public void GetReportInformationAsync(string reportName, object asyncState) {

@@ -20,7 +20,7 @@ namespace DevExpress.Xpf.ReportDesigner.ServiceModel {
         /// Recasts the base channel to the designer contract. The constructor only accepts that
         /// type, so the cast holds for channels given through this class.
         /// </summary>
-        protected IAsyncReportDesignerService Channel {
+        protected new IAsyncReportDesignerService Channel {
             get { return (IAsyncReportDesignerService)base.Channel; }
         }
         public ReportDesignerServiceClient(IAsyncReportDesignerService channel): base(channel) { }
