@@ -21,7 +21,7 @@ using DevExpress.XtraReports.ServiceModel.DataContracts;
 namespace DevExpress.XtraReports.Service {
 	public partial class ReportService : IAsyncReportDesignerService {
 		static readonly XNamespace DesignNamespace = "clr-namespace:DevExpress.Xpf.ReportDesigner.Native;assembly=ReportDesigner";
-		const string BandTypePrefix = "DevExpress.XtraReports.UI.";
+		const string ControlTypePrefix = "DevExpress.XtraReports.UI.";
 		// The designer's snap grid step (SnapGridPainterService), in page units.
 		const double GridStep = 12;
 		readonly Dictionary<ReportSessionId, DesignSession> sessions = new Dictionary<ReportSessionId, DesignSession>();
@@ -44,7 +44,7 @@ namespace DevExpress.XtraReports.Service {
 			return page.Elements().Where(e => (string)e.Attribute(Design("BrickOwnerType")) == "Band");
 		}
 		static XElement FindBand(XElement page, string typeName) {
-			return GetBands(page).FirstOrDefault(e => (string)e.Attribute(Design("XRControlTypeName")) == BandTypePrefix + typeName);
+			return GetBands(page).FirstOrDefault(e => (string)e.Attribute(Design("XRControlTypeName")) == ControlTypePrefix + typeName);
 		}
 		static XElement FindControl(XElement page, string name) {
 			XElement element = page.DescendantsAndSelf().FirstOrDefault(e => (string)e.Attribute(Design("Name")) == name);
@@ -116,10 +116,10 @@ namespace DevExpress.XtraReports.Service {
 				SetDouble(band, "Canvas.Left", margins[0]);
 				SetDouble(band, "Canvas.Top", y);
 				SetDouble(band, "Width", Math.Max(0, GetDouble(page, "Width") - margins[0] - margins[2]));
-				if(typeName == BandTypePrefix + "TopMarginBand") {
+				if(typeName == ControlTypePrefix + "TopMarginBand") {
 					margins[1] = height;
 					SetDouble(page, Design("TopMarginOffset"), y + height);
-				} else if(typeName == BandTypePrefix + "BottomMarginBand") {
+				} else if(typeName == ControlTypePrefix + "BottomMarginBand") {
 					margins[3] = height;
 					SetDouble(page, Design("BottomMarginOffset"), y);
 				}
@@ -292,11 +292,11 @@ namespace DevExpress.XtraReports.Service {
 				XNamespace ns = page.Name.Namespace;
 				XElement control = isPicture
 					? new XElement(ns + "Border", new XAttribute("BorderBrush", "#FF808080"), new XAttribute("BorderThickness", "1"),
-						new XAttribute(Design("BrickOwnerType"), "Control"), new XAttribute(Design("XRControlTypeName"), BandTypePrefix + "XRPictureBox"),
+						new XAttribute(Design("BrickOwnerType"), "Control"), new XAttribute(Design("XRControlTypeName"), ControlTypePrefix + "XRPictureBox"),
 						new XAttribute(Design("HasImage"), "False"), new XAttribute(Design("IsImageEditable"), "True"))
 					: new XElement(ns + "TextBlock", new XAttribute("Text", field.Binding == null ? baseName + number : "[" + field.Binding.DataMember.Split('.').Last() + "]"),
 						new XAttribute("FontFamily", "Arial"), new XAttribute("FontSize", "13"), new XAttribute("Foreground", "#FF000000"), new XAttribute("Background", "#00FFFFFF"),
-						new XAttribute(Design("BrickOwnerType"), "Label"), new XAttribute(Design("TextEditMode"), "Inplace"), new XAttribute(Design("XRControlTypeName"), BandTypePrefix + "XRLabel"));
+						new XAttribute(Design("BrickOwnerType"), "Label"), new XAttribute(Design("TextEditMode"), "Inplace"), new XAttribute(Design("XRControlTypeName"), ControlTypePrefix + "XRLabel"));
 				SetDouble(control, "Canvas.Left", left);
 				SetDouble(control, "Canvas.Top", action.Top);
 				SetDouble(control, "Width", 100);

@@ -22,11 +22,11 @@ namespace DevExpress.XtraReports.Service {
 		/// </summary>
 		static XElement CreateReport(string reportName, string title, string dataSourceId, XElement table) {
 			XNamespace ns = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
-			XNamespace d = "clr-namespace:DevExpress.Xpf.ReportDesigner.Native;assembly=ReportDesigner";
+			XNamespace d = DesignNamespace;
 			Func<string, string, double, double, object[], XElement> band = (name, type, top, height, controls) =>
 				new XElement(ns + "Canvas", new XAttribute("Canvas.Left", 96), new XAttribute("Canvas.Top", top), new XAttribute("Width", 624), new XAttribute("Height", height),
 					new XAttribute(d + "DesignProperties.Name", name), new XAttribute(d + "DesignProperties.DetailPath", ""), new XAttribute(d + "DesignProperties.BrickOwnerType", "Band"),
-					new XAttribute(d + "DesignProperties.XRControlTypeName", "DevExpress.XtraReports.UI." + type), controls);
+					new XAttribute(d + "DesignProperties.XRControlTypeName", ControlTypePrefix + type), controls);
 			Func<string, string, double, double, double, XElement> label = (name, text, left, width, fontSize) =>
 				new XElement(ns + "TextBlock", new XAttribute("Canvas.Left", left), new XAttribute("Canvas.Top", 5), new XAttribute("Width", width), new XAttribute("Height", fontSize * 1.5),
 					new XAttribute("Text", text), new XAttribute("FontFamily", "Arial"), new XAttribute("FontSize", fontSize), new XAttribute("Foreground", "#FF000000"), new XAttribute("Background", "#00FFFFFF"),
