@@ -9,7 +9,7 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.ServiceModel.DataContracts;
 using Xunit;
 
-namespace Tests {
+namespace Tests.Designer {
 	public class DesignerServiceTests : IClassFixture<ServiceFixture> {
 		static readonly XNamespace D = "clr-namespace:DevExpress.Xpf.ReportDesigner.Native;assembly=ReportDesigner";
 		readonly ServiceFixture service;

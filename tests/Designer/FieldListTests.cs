@@ -9,7 +9,7 @@ using DevExpress.XtraReports.Service.Native;
 using DevExpress.XtraReports.ServiceModel.DataContracts;
 using Xunit;
 
-namespace Tests {
+namespace Tests.Designer {
 	public class FieldListTests : IClassFixture<ServiceFixture> {
 		readonly IReportDesignerServiceClient client;
 		readonly DataSourceInformation[] dataSources;

@@ -4,7 +4,7 @@ using System.Resources;
 using DevExpress.Xpf.ReportDesigner;
 using Xunit;
 
-namespace Tests {
+namespace Tests.Designer {
 	public class LocalizationTests {
 		class ResXLocalizer : ReportDesignerResXLocalizer {
 			public ResourceManager ResourceManager { get { return CreateResourceManagerCore(); } }
